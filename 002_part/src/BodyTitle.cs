@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BodyTitle : MonoBehaviour {
+
+	/// <summary>
+	/// Sets this label to the locale text for "Body". Needs a LocaleManager in the scene.
+	/// </summary>
+	public void ChangeLanguage() {
+		LocaleManager manager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
+		
+		TextMesh mesh = this.GetComponent<TextMesh>();
+		
+		mesh.text = manager.GetText("Body");
+		
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class StrengthStat : MonoBehaviour {
+
+	/// <summary>
+	/// Sets this label to the locale text for "Strength". Needs a LocaleManager in the scene.
+	/// </summary>
+	public void ChangeLanguage() {
+		LocaleManager manager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
+		
+		TextMesh mesh = this.GetComponent<TextMesh>();
+		
+		mesh.text = manager.GetText("Strength");
+		
+	}
+	
+}
