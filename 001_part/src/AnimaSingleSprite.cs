@@ -424,3 +424,8 @@ public class SpriteResolution {
 	/// </summary>
 	public int Y { get { return y; } set { y = value; } }
 }
+
+public enum SpriteState { Stopped, Playing, Paused }
+public enum SpritePlayMode { Forward, Backwards, PingPong }
+public enum SpritePlane { ZX, XY, YZ }
+public enum SpriteAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

@@ -107,3 +107,6 @@ public class CineBackground : MonoBehaviour {
 		}
 	}
 }
+
+public enum ScrollType { AutoScroll, SynchronizeCamera, Both }
+public enum ScrollMode { MaterialOffset, RepositionObject, Both }

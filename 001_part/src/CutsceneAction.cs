@@ -165,3 +165,6 @@ public class CutsceneAction
 	
 	}
 }
+
+public enum CutsceneActionType { WaitForSeconds, Message, Change2DCameraTarget, SendCustomMessage, CameraFade }
+public enum CameraFadeType { FadeIn, FadeOut, Instant }

@@ -12,7 +12,7 @@ public class CreatorBackButton : MonoBehaviour {
 			if(renderer.material.color.a < 0.1f){
 				// On the creator's first menu this button leaves the creator, so it reads "Menu"
 				// and plays the stronger sound.
-				if(generalManager.GetComponent<GeneralManager>().CurrentCreatorState == GeneralManager.CreatorStates.FirstMenu){
+				if(generalManager.GetComponent<GeneralManager>().CurrentCreatorState == CreatorStateEnum.Initial){
 					LocaleManager localeManager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
 					GetComponent<TextMesh>().text = localeManager.GetText("Menu");
                     GetComponent<ButtonMouseOver>().StrongerSound = true;
@@ -41,7 +41,7 @@ public class CreatorBackButton : MonoBehaviour {
 
         // Starts from "Back", then switches to "Menu" if the creator is on its first menu.
         GameObject generalManager = GameObject.Find("GeneralManager");
-        if (generalManager && generalManager.GetComponent<GeneralManager>().CurrentCreatorState == GeneralManager.CreatorStates.FirstMenu)
+        if (generalManager && generalManager.GetComponent<GeneralManager>().CurrentCreatorState == CreatorStateEnum.Initial)
         {
             GetComponent<TextMesh>().text = localeManager.GetText("Menu");
             GetComponent<ButtonMouseOver>().StrongerSound = true;

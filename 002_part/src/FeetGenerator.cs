@@ -114,7 +114,7 @@ public class FeetGenerator : MonoBehaviour
 
 		// The clamp window is offset by side: lefty stays in [-20, 16], the other side in [-16,
 		// 20], so the two robots have mirrored, overlapping ranges.
-		if (this.side == MaceSide.lefty)
+		if (this.side == MaceSide.Left)
 		{
 			this.transform.position = new Vector3(
 				Mathf.Clamp(this.transform.position.x, -20.0f, 16.0f),
