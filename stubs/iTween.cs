@@ -150,7 +150,7 @@ public class iTween : MonoBehaviour
                 return delegate { };
             }
             float from = source.volume;
-            return delegate (float e) { source.volume = from + (volume - from) * e; };
+            return delegate (float e) { source.volume = e >= 1f ? volume : from + (volume - from) * e; };
         });
     }
 
@@ -655,7 +655,7 @@ public class iTween : MonoBehaviour
         {
             foreach (ColorEntry entry in entries)
             {
-                entry.Set(new Color(
+                entry.Set(e >= 1f ? entry.To : new Color(
                     entry.From.r + (entry.To.r - entry.From.r) * e,
                     entry.From.g + (entry.To.g - entry.From.g) * e,
                     entry.From.b + (entry.To.b - entry.From.b) * e,
@@ -687,7 +687,7 @@ public class iTween : MonoBehaviour
 
     private static void Warn(string message)
     {
-        Debug.Log("iTween: " + message);
+        Debug.LogWarning("iTween: " + message);
     }
 
     // Copy with lower-case string keys, as iTween reads its keys case-insensitively.
@@ -797,8 +797,13 @@ public class iTween : MonoBehaviour
         return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     }
 
+    // Exact end value at e = 1, so finished tweens land precisely on their target.
     private static Vector3 Lerp(Vector3 a, Vector3 b, float e)
     {
+        if (e >= 1f)
+        {
+            return b;
+        }
         return new Vector3(a.x + (b.x - a.x) * e, a.y + (b.y - a.y) * e, a.z + (b.z - a.z) * e);
     }
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class CreatorScene
+{
+	public static void Build()
+	{
+	}
+}

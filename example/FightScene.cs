@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class FightScene
+{
+	public static void Build()
+	{
+	}
+}

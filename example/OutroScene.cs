@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class OutroScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class TitleScene
+{
+	public static void Build()
+	{
+	}
+}

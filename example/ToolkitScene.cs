@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class ToolkitScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class WinnerScene
+{
+	public static void Build()
+	{
+	}
+}

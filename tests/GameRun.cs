@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A run of the host example with its output kept and its own PlayerPrefs folder.</summary>
+public class GameRun
+{
+	public readonly List<string> Lines = new List<string>();
+	public readonly Game Game = new Game();
+
+	public GameRun(string scene, bool keepPrefs = false)
+	{
+		PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "GameTests", "Prefs");
+		if (!keepPrefs) PlayerPrefs.DeleteAll();
+		Kongregate.Submitted.Clear();
+		Game.Output = Lines.Add;
+		Game.Start(scene);
+	}
+
+	public GameRun Do(params string[] commands)
+	{
+		foreach (string c in commands) Game.Run(c);
+		return this;
+	}
+
+	public GameObject Find(string path) { return Host.FindAny(path); }
+
+	/// <summary>The output lines that contain the text, in order.</summary>
+	public List<string> Seen(string text) { return Lines.Where(l => l.Contains(text)).ToList(); }
+
+	public void Saw(string text) { Assert.True(Seen(text).Count > 0, "no line with: " + text + "\n" + string.Join("\n", Lines.TakeLast(40))); }
+}
