@@ -12,7 +12,7 @@ public class GameRun
 
 	public GameRun(string scene, bool keepPrefs = false)
 	{
-		PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "GameTests", "Prefs");
+		PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "GameTests", System.Environment.ProcessId.ToString());
 		if (!keepPrefs) PlayerPrefs.DeleteAll();
 		Kongregate.Submitted.Clear();
 		Game.Output = Lines.Add;

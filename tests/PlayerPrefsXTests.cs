@@ -8,7 +8,7 @@ public class PlayerPrefsXTests
 {
 	public PlayerPrefsXTests()
 	{
-		PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "GameTests", "PlayerPrefsX");
+		PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "GameTests", System.Environment.ProcessId.ToString());
 		PlayerPrefs.DeleteAll();
 	}
 
