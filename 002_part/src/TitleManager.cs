@@ -82,8 +82,8 @@ public class TitleManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Entering Instructions always resets to page 1, places pages 2 and 3 off to the right and
-	/// points the arrows at 3 and 2.
+	/// Entering Instructions always resets to page 1, places pages 2, 3 and 4 off to the right and
+	/// points the arrows at 4 and 2.
 	/// </summary>
 	public void GoToSection(TitleSection section) {
 		if(section == TitleSection.Instructions) {
@@ -92,8 +92,9 @@ public class TitleManager : MonoBehaviour {
 			GameObject.Find("Instructions/Instruction1").transform.localPosition = new Vector3(0f, -0.1f, -0.5f);
 			GameObject.Find("Instructions/Instruction2").transform.localPosition = new Vector3(20f, -0.45f, -0.5f);
 			GameObject.Find("Instructions/Instruction3").transform.localPosition = new Vector3(40f, -0.45f, -0.5f);
+			GameObject.Find("Instructions/Instruction4").transform.localPosition = new Vector3(60f, -0.45f, -0.5f);
 			
-			GameObject.Find("Instructions/BackArrow").GetComponent<ArrowButton>().SectionTo = 3;
+			GameObject.Find("Instructions/BackArrow").GetComponent<ArrowButton>().SectionTo = 4;
 			GameObject.Find("Instructions/ForwardArrow").GetComponent<ArrowButton>().SectionTo = 2;
 		}
 		StartCoroutine(Goto(section));
