@@ -119,8 +119,17 @@ public class Game
 			case "hit":
 				GameObject first = Named(w[1]), second = Named(w[2]);
 				if (first == null || second == null) break;
-				Host.Send(first, "OnCollisionEnter", new Collision(second));
-				Host.Send(second, "OnCollisionEnter", new Collision(first));
+				// With a trigger collider on either side the physics engine reports a trigger entry instead.
+				if ((first.collider && first.collider.isTrigger) || (second.collider && second.collider.isTrigger))
+				{
+					Host.Send(first, "OnTriggerEnter", second.collider);
+					Host.Send(second, "OnTriggerEnter", first.collider);
+				}
+				else
+				{
+					Host.Send(first, "OnCollisionEnter", new Collision(second));
+					Host.Send(second, "OnCollisionEnter", new Collision(first));
+				}
 				Step();
 				break;
 			case "show":
