@@ -100,8 +100,8 @@ public class FightTests : System.IDisposable
 		run.Saw("texture Cube2: Fight/Textures/Players/MadCube" + cpu.RobotFace);
 		Assert.Equal("Backgrounds/" + folder + "/1", run.Find("Background/1").renderer.material.mainTexture.name);
 		Assert.Equal("Backgrounds/" + folder + "/piso", run.Find("Background/Ground").renderer.material.mainTexture.name);
-		int vs = run.Lines.FindIndex(l => l.Contains("play Sound/Music/VS"));
-		Assert.InRange(vs, 0, run.Lines.FindIndex(l => l.Contains("play Sound/Music/" + track + " on MusicManager")) - 1);
+		int vs = run.Lines.FindIndex(l => l.Contains("play Music/VS"));
+		Assert.InRange(vs, 0, run.Lines.FindIndex(l => l.Contains("play Music/" + track + " on MusicManager")) - 1);
 	}
 
 	[Theory]
@@ -122,8 +122,8 @@ public class FightTests : System.IDisposable
 		run.Saw("text MatchText: \"Arcade match " + match + "\nRival: cube friend #");
 		run.Saw("texture Cube2: Fight/Textures/Players/MadCube" + cpuFace);
 		Assert.Equal("Backgrounds/" + folder + "/4", run.Find("Background/4").renderer.material.mainTexture.name);
-		run.Saw("play Sound/Music/" + track + " on MusicManager");
-		Assert.Equal(level != 3, run.Seen("play Sound/Music/VS").Count > 0); // the final fight skips the VS jingle
+		run.Saw("play Music/" + track + " on MusicManager");
+		Assert.Equal(level != 3, run.Seen("play Music/VS").Count > 0); // the final fight skips the VS jingle
 	}
 
 	[Theory]
@@ -271,7 +271,7 @@ public class FightTests : System.IDisposable
 		var run = Arcade(0);
 		run.Do("click PauseButton");
 		Assert.Equal(("Resume", 1f), (Get<GUIText>(run, "PauseButton").text, Time.timeScale));
-		run.Saw("pause Sound/Music/Junkyard on MusicManager");
+		run.Saw("pause Music/Junkyard on MusicManager");
 		run.Do("wait 0.4");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(0.4f, Get<GUITexture>(run, "iTween Camera Fade").color.a, 3);
@@ -280,7 +280,7 @@ public class FightTests : System.IDisposable
 		Assert.Equal(at, run.Find("Robot1").transform.position);
 		run.Do("click PauseButton", "wait 0.4");
 		Assert.Equal(("Pause", 1f), (Get<GUIText>(run, "PauseButton").text, Time.timeScale));
-		Assert.Equal(2, run.Seen("play Sound/Music/Junkyard on MusicManager").Count);
+		Assert.Equal(2, run.Seen("play Music/Junkyard on MusicManager").Count);
 		Assert.Equal(0, Get<GUITexture>(run, "iTween Camera Fade").color.a, 3);
 	}
 
@@ -330,7 +330,7 @@ public class FightTests : System.IDisposable
 		Assert.Equal("Boxes/Textures/Friends/" + lost.RobotFace + "/" + lost.RobotFace + ",5", lost.renderer.material.mainTexture.name);
 		Assert.Equal(stat != null, Kongregate.Submitted.Any(s => s.Key == stat));
 		Assert.DoesNotContain(Kongregate.Submitted, s => s.Key.EndsWith("MatchesWon") && s.Key != stat);
-		run.Saw("play Sound/Music/Win on MusicManager");
+		run.Saw("play Music/Win on MusicManager");
 		Assert.Equal(new Vector3(-3, -4, 0), run.Find("RematchButton").transform.position);
 	}
 
