@@ -344,7 +344,13 @@ public class FightTests : System.IDisposable
 		run.Do("click " + button, "wait 3");
 		run.Saw(scene);
 		Assert.Equal(button == "Menu" ? 0 : 1, Object.FindObjectsOfType(typeof(GameManager)).Length);
-		if (button == "Menu") return;
+		if (button == "Menu")
+		{
+			// the title starts afresh: no robots kept, one GeneralManager, built by the title
+			Assert.Null(run.Find("Robot1"));
+			Assert.False(Find<GeneralManager>().VersusCPU);
+			return;
+		}
 		Assert.Equal(0, Find<GameManager>().Robot1Score);
 		Assert.Same(cpu, run.Find("Robot2"));
 		Assert.True(cpu.GetComponent<Robot>().IAmCPU);

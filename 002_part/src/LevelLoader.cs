@@ -57,10 +57,13 @@ public class LevelLoader : MonoBehaviour
 
         yield return new WaitForSeconds( 1.0f );
 
-        // The GUI and GameManager objects are destroyed before loading, so they don't go into the
-        // next scene.
+        // The GUI, GameManager, GeneralManager and robot objects are destroyed before loading, so
+        // they don't go into the next scene.
         if ( ( GameObject ) GameObject.Find( "GUI" ) ) Destroy( GameObject.Find( "GUI" ) );
         if ( ( GameObject ) GameObject.Find( "GameManager" ) ) Destroy( GameObject.Find( "GameManager" ) );
+        if ( ( GameObject ) GameObject.Find( "GeneralManager" ) ) Destroy( GameObject.Find( "GeneralManager" ) );
+        if ( ( GameObject ) GameObject.Find( "Robot1" ) ) Destroy( GameObject.Find( "Robot1" ) );
+        if ( ( GameObject ) GameObject.Find( "Robot2" ) ) Destroy( GameObject.Find( "Robot2" ) );
 
         Application.LoadLevel( level );
     }
