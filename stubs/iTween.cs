@@ -30,6 +30,12 @@ public class iTween : MonoBehaviour
     // Every tween that is alive, so conflicts and Stop do not depend on engine lookups.
     private static readonly List<iTween> live = new List<iTween>();
 
+    // The colour tween that began last on each object. iTween puts a tween on every child, and the
+    // later one on an object ends the earlier, so a fade begun on a child takes it over from a fade
+    // on its parent (and the other way round), for good; an entry is applied only by its object's owner.
+    private static readonly Dictionary<object, iTween> colorOwner = new Dictionary<object, iTween>(ReferenceEqualityComparer.Instance);
+    private static iTween beginning;
+
     private GameObject tweenTarget;
     private Kind tweenKind;
     private float tweenTime;
@@ -437,7 +443,9 @@ public class iTween : MonoBehaviour
             // Time left over after the delay counts towards the tween.
             delta = -tweenDelay;
             started = true;
+            beginning = this;
             apply = begin();
+            beginning = null;
             if (apply == null)
             {
                 Finish();
@@ -543,6 +551,13 @@ public class iTween : MonoBehaviour
     private static void Prune()
     {
         live.RemoveAll(delegate (iTween tween) { return tween == null || tween.finished || tween.tweenTarget == null; });
+        foreach (object owned in new List<object>(colorOwner.Keys))
+        {
+            if ((GameObject)owned == null)
+            {
+                colorOwner.Remove(owned);
+            }
+        }
     }
 
     private float Ease(float t)
@@ -584,6 +599,7 @@ public class iTween : MonoBehaviour
         public Color From;
         public Color To;
         public Action<Color> Set;
+        public GameObject Owner;
     }
 
     // Reads the colours of the target's and its children's renderer materials (all materials of
@@ -593,10 +609,15 @@ public class iTween : MonoBehaviour
         List<ColorEntry> entries = new List<ColorEntry>();
         HashSet<object> seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
 
-        Action<Color, Action<Color>> add = delegate (Color from, Action<Color> set)
+        iTween tween = beginning;
+        Action<GameObject, Color, Action<Color>> add = delegate (GameObject owner, Color from, Action<Color> set)
         {
             Color to = alphaOnly ? new Color(from.r, from.g, from.b, alpha) : color;
-            entries.Add(new ColorEntry { From = from, To = to, Set = set });
+            entries.Add(new ColorEntry { From = from, To = to, Set = set, Owner = owner });
+            if (tween != null)
+            {
+                colorOwner[owner] = tween;
+            }
         };
         Action<Renderer> addRenderer = delegate (Renderer renderer)
         {
@@ -614,7 +635,7 @@ public class iTween : MonoBehaviour
                 if (material != null && seen.Add(material))
                 {
                     Material m = material;
-                    add(m.color, delegate (Color c) { m.color = c; });
+                    add(renderer.gameObject, m.color, delegate (Color c) { m.color = c; });
                 }
             }
         };
@@ -639,7 +660,7 @@ public class iTween : MonoBehaviour
             Material material = text.material;
             if (material != null && seen.Add(material))
             {
-                add(material.color, delegate (Color c) { material.color = c; });
+                add(text.gameObject, material.color, delegate (Color c) { material.color = c; });
             }
         }
         foreach (GUITexture texture in target.GetComponentsInChildren<GUITexture>())
@@ -647,7 +668,7 @@ public class iTween : MonoBehaviour
             if (texture != null && seen.Add(texture))
             {
                 GUITexture t = texture;
-                add(t.color, delegate (Color c) { t.color = c; });
+                add(t.gameObject, t.color, delegate (Color c) { t.color = c; });
             }
         }
 
@@ -655,6 +676,11 @@ public class iTween : MonoBehaviour
         {
             foreach (ColorEntry entry in entries)
             {
+                iTween last;
+                if (tween != null && colorOwner.TryGetValue(entry.Owner, out last) && !ReferenceEquals(last, tween))
+                {
+                    continue;
+                }
                 entry.Set(e >= 1f ? entry.To : new Color(
                     entry.From.r + (entry.To.r - entry.From.r) * e,
                     entry.From.g + (entry.To.g - entry.From.g) * e,

@@ -121,11 +121,14 @@ public class CreatorTests
 		DraggableBox hovered = Free()[0];
 		DraggableBoxInfo shown = hovered.GetComponent<DraggableBoxInfo>();
 		hovered.name = "Pick";
+		Assert.Equal(0f, Colour(run, "GUI/CubeStats/Speed").a);
 		run.Do("enter Pick", "wait 1");
+		Assert.Equal(1f, Colour(run, "GUI/CubeStats/Speed").a);
 		Assert.Equal(shown.Speed.ToString(), Text(run, "GUI/CubeStats/Speed/Value"));
 		Assert.Equal(shown.Speed / 10f, run.Find("GUI/CubeStats/Speed/BarValue").transform.localScale.x);
 		Assert.Equal((shown.Speed <= 4 ? 1f : shown.Speed < 7 ? 1f : 0f, shown.Speed <= 4 ? 0f : 1f, 0f), Rgb(run, "GUI/CubeStats/Speed/BarValue/Value"));
 		run.Do("exit Pick");
+		Assert.Equal(0f, Colour(run, "GUI/CubeStats/Speed").a);
 
 		Vector3 from = hovered.transform.position;
 		Drop(run, "Player", 1);
