@@ -81,9 +81,10 @@ public static class CreatorScene
 		Slots("FlashingObjectsB", BodyB, MaceB, FeetB, new[] { 0, 1 }, cylinder);
 
 		Kit.Add<BoxGenerator>(Kit.Obj("BoxGenerator", -21, -4.3f), "box", Prefabs.DraggableBox());
-		Plain("Floor", 0, -5, "RobotCreator/Textures/floor").tag = "Floor";
-		Plain("Gear1", -6, -5, "RobotCreator/Textures/gear").tag = "Gear";
-		Plain("Gear2", 6, -5, "RobotCreator/Textures/gear").tag = "Gear";
+		// Only moved and turned (by tag) as each batch slides in.
+		Kit.Obj("Floor", 0, -5).tag = "Floor";
+		Kit.Obj("Gear1", -6, -5).tag = "Gear";
+		Kit.Obj("Gear2", 6, -5).tag = "Gear";
 	}
 
 	/// <summary>A clickable, tagged "Text" (the creator's buttons all answer ChangeLanguage) with the hover script.</summary>

@@ -58,10 +58,11 @@ public static class Prefabs
 		return go;
 	}
 
-	/// <summary>A cube with the four face materials (frame, eyes, mouth, accessory) the face scripts paint.</summary>
-	static GameObject Faced(GameObject go, string mesh)
+	/// <summary>The four face materials (frame, eyes, mouth, accessory) the face scripts paint, and the mesh
+	/// where a script swaps it for the cylinder's.</summary>
+	static GameObject Faced(GameObject go, string mesh = null)
 	{
-		Kit.Add<MeshFilter>(go, "sharedMesh", new Mesh { name = mesh });
+		if (mesh != null) Kit.Add<MeshFilter>(go, "sharedMesh", new Mesh { name = mesh });
 		var r = Kit.Add<MeshRenderer>(go);
 		string[] parts = { "Body/marco", "Eyes/ojitos1", "Mouths/boca 1", "Mouths/bocaEmpty" };
 		var mats = new Material[4];
@@ -71,13 +72,14 @@ public static class Prefabs
 		return go;
 	}
 
-	/// <summary>A fighting box: stats and joints, a face with the player's glow, a body held on z.</summary>
+	/// <summary>A fighting box (stats and joints, a face with the player's glow, a body held on z), or the
+	/// creator's sample of one, only shown.</summary>
 	static GameObject FriendlyBox(string name, bool body)
 	{
-		GameObject go = Faced(new GameObject(name), "Cube");
-		Kit.Add<BoxCollider>(go);
+		GameObject go = Faced(new GameObject(name), body ? null : "Cube");
 		if (body)
 		{
+			Kit.Add<BoxCollider>(go);
 			Kit.Add<Rigidbody>(go);
 			Kit.Add<LimitZRigidBody>(go);
 		}
@@ -95,7 +97,7 @@ public static class Prefabs
 		Kit.Add<LimitZRigidBody>(go);
 		Kit.Add<FriendlyBoxPhysics>(go);
 		Kit.Add<FriendlyBoxCylinderFace>(go);
-		Faced(new GameObject("Cylinder"), "Cylinder").transform.parent = go.transform;
+		Faced(new GameObject("Cylinder")).transform.parent = go.transform;
 		return go;
 	}
 
