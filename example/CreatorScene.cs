@@ -66,7 +66,7 @@ public static class CreatorScene
 		for (int i = 1; i <= 6; i++)
 			Kit.Add<SlotButton>(Button("SaveLoadSlots/Slot" + i, (i - 1) % 3 * 3 - 3, i <= 3 ? 1 : -1, "RobotCreator/Textures/Slots/Unsaved/unsavedSlot" + i + "EN"), "slotNumber", i);
 
-		Kit.Add<StageSelect>(Text(Kit.Visual(Kit.Obj("StageSelect", 20, 0))));
+		Kit.Add<StageSelect>(Text(Plain("StageSelect", 20, 0)));
 		for (int i = 0; i <= (int)BackgroundTags.Random; i++)
 			Kit.Add<StageSelector>(Button("StageSelect/" + (BackgroundTags)i, i * 2.5f - 5, -1, "RobotCreator/Textures/StageSelect/" + (BackgroundTags)i + "EN"), "stage", (BackgroundTags)i);
 
