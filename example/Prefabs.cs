@@ -1,29 +1,54 @@
 // The host example's prefabs: objects the scripts Instantiate, kept out of the scene.
-// (Minimal version made on the fight branch to reach the Fight; the creator branch holds the full one.)
 using UnityEngine;
 
 public static class Prefabs
 {
-	/// <summary>SaveManager's robot prefab: Robot with BoxBody, BoxMace, BoxFeet and their generators,
-	/// set up as player 1's robot (tag and layer Player1, mace on the right).</summary>
+	/// <summary>SaveManager's robot prefab: Robot with BoxBody, BoxMace, BoxFeet and their generators, set
+	/// up as player 1's (tag and layer Player1, mace on the right): a continued arcade run loads it as Robot1
+	/// as it is, while the creator retags what it saves.</summary>
 	public static GameObject Robot()
 	{
-		GameObject box = Box(), cylinder = Cylinder();
+		GameObject box = Kit.Prefab(FriendlyBox("Box", true));
 		var robot = new GameObject("Robot");
 		Kit.Add<Robot>(robot, "theSide", MaceSide.Right);
 		Kit.Add<BodyGenerator>(Part(robot, "BoxBody"), "boxPrefab", box);
 		GameObject mace = Part(robot, "BoxMace");
-		Kit.Add<Rigidbody>(mace, "isKinematic", true, "useGravity", false);
 		Kit.Add<MaceGenerator>(mace, "boxPrefab", box);
-		Kit.Add<FeetGenerator>(Part(robot, "BoxFeet"), "boxPrefab", box, "cylinderPrefab", cylinder);
-		foreach (Transform t in robot.GetComponentsInChildren<Transform>()) { t.gameObject.tag = "Player1"; t.gameObject.layer = LayerMask.NameToLayer("Player1"); }
+		// The mace's hinge box joins its parent's rigidbody (FriendlyBoxPhysics), which the mace
+		// generator moves along with the body.
+		Kit.Add<Rigidbody>(mace, "isKinematic", true, "useGravity", false);
+		Kit.Add<FeetGenerator>(Part(robot, "BoxFeet"), "boxPrefab", box, "cylinderPrefab", Kit.Prefab(Wheel()));
+		foreach (Transform t in robot.GetComponentsInChildren<Transform>())
+		{
+			t.gameObject.tag = "Player1";
+			t.gameObject.layer = LayerMask.NameToLayer("Player1");
+		}
 		return Kit.Prefab(robot);
 	}
 
 	/// <summary>GeneralManager's sample box prefab.</summary>
 	public static GameObject SampleBox()
 	{
-		return Kit.Prefab(new GameObject("SampleBox"));
+		return Kit.Prefab(FriendlyBox("SampleBox", false));
+	}
+
+	/// <summary>The box the creator's BoxGenerator sends along the belt for the player to drag.</summary>
+	public static GameObject DraggableBox()
+	{
+		GameObject go = Faced(new GameObject("DraggableBox"), "Cube");
+		Kit.Add<BoxCollider>(go);
+		Kit.Add<DraggableBoxInfo>(go);
+		Kit.Add<DraggableBoxFace>(go);
+		Kit.Add<DraggableBox>(go);
+		return Kit.Prefab(go);
+	}
+
+	/// <summary>The round shape that feet slots and wheel boxes take (its MeshFilter's mesh).</summary>
+	public static GameObject Cylinder()
+	{
+		var go = new GameObject("Cylinder");
+		Kit.Add<MeshFilter>(go, "sharedMesh", new Mesh { name = "Cylinder" });
+		return Kit.Prefab(go);
 	}
 
 	static GameObject Part(GameObject robot, string name)
@@ -33,40 +58,53 @@ public static class Prefabs
 		return go;
 	}
 
-	/// <summary>A renderer with the four materials a box face uses: frame, eyes, mouth, accessory.</summary>
-	static void FaceMaterials(GameObject go)
+	/// <summary>The four face materials (frame, eyes, mouth, accessory) the face scripts paint, and the mesh
+	/// where a script swaps it for the cylinder's.</summary>
+	static GameObject Faced(GameObject go, string mesh = null)
 	{
+		if (mesh != null) Kit.Add<MeshFilter>(go, "sharedMesh", new Mesh { name = mesh });
 		var r = Kit.Add<MeshRenderer>(go);
+		string[] parts = { "Body/marco", "Eyes/ojitos1", "Mouths/boca 1", "Mouths/bocaEmpty" };
 		var mats = new Material[4];
-		for (int i = 0; i < 4; i++) mats[i] = new Material(Shader.Find("Transparent/Diffuse")) { name = go.name + i };
-		mats[0].mainTexture = Kit.Tex("Boxes/Textures/Body/marco");
+		for (int i = 0; i < 4; i++)
+			mats[i] = new Material(Shader.Find("Transparent/Diffuse")) { name = go.name + i, mainTexture = Kit.Tex("Boxes/Textures/" + parts[i]) };
 		r.sharedMaterials = mats;
+		return go;
 	}
 
-	static GameObject Box()
+	/// <summary>A fighting box (stats and joints, a face with the player's glow, a body held on z), or the
+	/// creator's sample of one, only shown.</summary>
+	static GameObject FriendlyBox(string name, bool body)
 	{
-		var glow = new GameObject("Glow");
-		Kit.Add<MeshRenderer>(glow).sharedMaterial = new Material(Shader.Find("Transparent/Diffuse")) { name = "Glow" };
-		Kit.Prefab(glow);
-		var box = new GameObject("Box");
-		FaceMaterials(box);
-		Kit.Add<BoxCollider>(box);
-		Kit.Add<Rigidbody>(box);
-		Kit.Add<FriendlyBoxPhysics>(box);
-		Kit.Add<FriendlyBoxFace>(box, "boxGlow", glow);
-		Kit.Add<LimitZRigidBody>(box);
-		return Kit.Prefab(box);
+		GameObject go = Faced(new GameObject(name), body ? null : "Cube");
+		if (body)
+		{
+			Kit.Add<BoxCollider>(go);
+			Kit.Add<Rigidbody>(go);
+			Kit.Add<LimitZRigidBody>(go);
+		}
+		Kit.Add<FriendlyBoxPhysics>(go);
+		Kit.Add<FriendlyBoxFace>(go, "boxGlow", body ? Glow() : null);
+		return go;
 	}
 
-	static GameObject Cylinder()
+	/// <summary>A wheel: the box's physics on the root, the face painted on its "Cylinder" child.</summary>
+	static GameObject Wheel()
 	{
-		var wheel = new GameObject("Cylinder");
-		Kit.Add<BoxCollider>(wheel);
-		Kit.Add<Rigidbody>(wheel);
-		Kit.Add<FriendlyBoxPhysics>(wheel);
-		Kit.Add<FriendlyBoxCylinderFace>(wheel);
-		Kit.Add<LimitZRigidBody>(wheel);
-		FaceMaterials(Part(wheel, "Cylinder"));
-		return Kit.Prefab(wheel);
+		var go = new GameObject("Wheel");
+		Kit.Add<BoxCollider>(go);
+		Kit.Add<Rigidbody>(go);
+		Kit.Add<LimitZRigidBody>(go);
+		Kit.Add<FriendlyBoxPhysics>(go);
+		Kit.Add<FriendlyBoxCylinderFace>(go);
+		Faced(new GameObject("Cylinder")).transform.parent = go.transform;
+		return go;
+	}
+
+	static GameObject Glow()
+	{
+		var go = new GameObject("Glow");
+		Kit.Add<MeshRenderer>(go).sharedMaterial = new Material(Shader.Find("Transparent/Diffuse")) { name = "Glow", mainTexture = Kit.Tex("Boxes/Textures/glow") };
+		return Kit.Prefab(go);
 	}
 }
