@@ -10,14 +10,7 @@ public static class OutroScene
 		Kit.Add<LocaleManager>(manager);
 		Kit.Add<OutroManager>(manager);
 
-		GameObject music = Kit.Obj("MusicManager");
-		Kit.Add<AudioSource>(music);
-		Kit.Add<MusicManager>(music, "clipIntroA", Kit.Clip("Music/IntroA"), "clipIntroB", Kit.Clip("Music/IntroB"),
-			"clipIntroC", Kit.Clip("Music/IntroC"), "clipTitleScreen", Kit.Clip("Music/TitleScreen"),
-			"clipRobotCreator", Kit.Clip("Music/RobotCreator"), "clipJunkyard", Kit.Clip("Music/Junkyard"),
-			"clipFactory", Kit.Clip("Music/Factory"), "clipField", Kit.Clip("Music/Field"), "clipCity", Kit.Clip("Music/City"),
-			"clipLastBattle", Kit.Clip("Music/LastBattle"), "clipVS", Kit.Clip("Music/VS"), "clipWin", Kit.Clip("Music/Win"),
-			"clipOutroA", Kit.Clip("Music/OutroA"), "clipOutroB", Kit.Clip("Music/OutroB"));
+		TitleScene.BuildMusicManager();
 
 		Kit.Add<GUIText>(Kit.Obj("DialogText", 0.5f, 0.85f));
 		GameObject dummy = Kit.Obj("Dummy", 0, 3, 0);
