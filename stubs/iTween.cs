@@ -17,7 +17,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType { easeInCubic, easeInOutSine, easeOutCubic, easeOutSine, linear }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     private const string CameraFadeName = "iTween Camera Fade";
 

@@ -38,7 +38,7 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset = Vector2.zero;
 		public Vector2 mainTextureScale = Vector2.one;
 		public Material(Shader shader) { this.shader = shader; name = ""; }
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			shader = source.shader; color = source.color; mainTexture = source.mainTexture; queue = source.queue;
 			mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; name = source.name;
@@ -63,7 +63,6 @@ namespace UnityEngine
 	{
 		// Never changed in place (Instantiate copies the field, so clones may share the array).
 		Material[] mats = new Material[0];
-		public bool enabled = true;
 
 		public Material sharedMaterial {
 			get { return mats.Length > 0 ? mats[0] : null; }
@@ -92,7 +91,6 @@ namespace UnityEngine
 				if (changed) mats = a;
 				return (Material[])a.Clone();
 			}
-			set { sharedMaterials = value; }
 		}
 		// World axis-aligned box around the mesh (the MeshFilter's, else a unit cube at the origin).
 		public Bounds bounds {
@@ -111,12 +109,12 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Point, Bilinear }
 
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 		public FilterMode filterMode = FilterMode.Bilinear;
 	}
 
@@ -162,7 +160,7 @@ namespace UnityEngine
 		// Like Unity, the arrays are copied in and out, so editing a returned array changes nothing.
 		// Setting vertices or triangles recalculates the bounds, as in Unity.
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = Copy(value); RecalculateBounds(); } }
-		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = Copy(value); } }
+		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = Copy(value); } }
 		public Vector4[] tangents { get { return (Vector4[])tans.Clone(); } set { tans = Copy(value); } }
 		public int[] triangles { get { return (int[])tris.Clone(); } set { tris = Copy(value); RecalculateBounds(); } }
@@ -239,7 +237,6 @@ namespace UnityEngine
 				if (mat == null) { mat = new Material(Shader.Find("GUI/Text Shader")) { name = "Font Material" }; mat.owner = GetInstanceID(); }
 				return mat = Material.InstanceFor(mat, this);
 			}
-			set { mat = value; }
 		}
 	}
 
@@ -264,11 +261,9 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public float time;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; Host.Print($"play {PlainHelp.NameOf(clip)} on {PlainHelp.PathOf(this)}"); }
 		public void Pause() { isPlaying = false; Host.Print($"pause {PlainHelp.NameOf(clip)} on {PlainHelp.PathOf(this)}"); }
-		public void Stop() { isPlaying = false; time = 0f; }
 		public void PlayOneShot(AudioClip clip) { Host.Print($"play one shot {PlainHelp.NameOf(clip)} on {PlainHelp.PathOf(this)}"); }
 	}
 
@@ -283,7 +278,7 @@ namespace UnityEngine
 
 	// ---- Immediate-mode GUI (draws nothing; label texts are kept for the frame) ----
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter }
 
 	public class GUIStyleState { public Texture2D background; }
 
@@ -292,7 +287,7 @@ namespace UnityEngine
 		public GUIStyleState normal = new GUIStyleState();
 		public TextAnchor alignment;
 		public bool wordWrap;
-		public GUIStyle() { }
+		internal GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
 			if (other == null) return;
@@ -319,7 +314,7 @@ namespace UnityEngine
 		static GUISkin sk;
 		// Texts of the labels drawn this frame (the host clears it each frame).
 		public static List<string> labels = new List<string>();
-		public static GUISkin skin { get { return sk ?? (sk = new GUISkin { name = "GameSkin" }); } set { sk = value; } }
+		public static GUISkin skin { get { return sk ?? (sk = new GUISkin { name = "GameSkin" }); } }
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static void Label(Rect position, Texture image) { }
 	}
@@ -347,7 +342,7 @@ namespace UnityEngine
 
 	// ---- Physics state (no simulation here) ----
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
 
 	public class Rigidbody : Component
 	{
@@ -355,25 +350,14 @@ namespace UnityEngine
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic;
 		// Velocity change a force gives in one physics step (no integration of position).
-		Vector3 Change(Vector3 f, ForceMode mode)
-		{
-			switch (mode) {
-				case ForceMode.Force: return f / mass * Time.fixedDeltaTime;
-				case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
-				case ForceMode.Impulse: return f / mass;
-				default: return f;
-			}
-		}
+		Vector3 Change(Vector3 f, ForceMode mode) { return mode == ForceMode.Impulse ? f / mass : f / mass * Time.fixedDeltaTime; }
 		public void AddForce(Vector3 force, ForceMode mode) { if (!isKinematic) velocity += Change(force, mode); }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity += Change(torque, mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += Change(torque, ForceMode.Force); }
 	}
 
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider
@@ -408,25 +392,14 @@ namespace UnityEngine
 	// Contact data; the host builds these when it delivers a contact.
 	public class Collision
 	{
-		public Collision(GameObject gameObject, Collider collider = null, Vector3 relativeVelocity = default(Vector3))
-		{
-			this.gameObject = gameObject ?? (collider != null ? collider.gameObject : null);
-			this.collider = collider; this.relativeVelocity = relativeVelocity;
-		}
+		public Collision(GameObject gameObject) { this.gameObject = gameObject; }
 		public GameObject gameObject { get; private set; }
-		public Collider collider { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 	}
 
 	public class ControllerColliderHit
 	{
-		public ControllerColliderHit(Collider collider, Vector3 moveDirection, Vector3 normal)
-		{
-			this.collider = collider; this.moveDirection = moveDirection; this.normal = normal;
-		}
 		public Collider collider { get; private set; }
 		public Vector3 moveDirection { get; private set; }
 		public Vector3 normal { get; private set; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
 }

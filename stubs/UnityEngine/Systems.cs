@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, RightControl, LeftControl, A, D, S, W }
+	public enum KeyCode { Space, UpArrow, RightControl, W }
 
 	public static class Input
 	{
@@ -60,7 +60,7 @@ namespace UnityEngine
 			Values[key] = value;
 			Save();
 		}
-		public static void Save()
+		internal static void Save()
 		{
 			Directory.CreateDirectory(folder);
 			File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
@@ -69,17 +69,11 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Write(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Write(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Write(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			return Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
-		}
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
 		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
@@ -95,7 +89,7 @@ namespace UnityEngine
 	/// <summary>Text assets from the project's Resources folders; textures and clips are blank placeholders.</summary>
 	public static class Resources
 	{
-		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+		internal static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (systemTypeInstance == typeof(TextAsset))
@@ -135,7 +129,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main { get { var go = GameObject.FindGameObjectWithTag("MainCamera"); return go ? go.camera : null; } }
 		public static Camera mainCamera { get { return main; } }
@@ -161,7 +154,7 @@ namespace UnityEngine
 		}
 	}
 
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	[Flags] public enum CollisionFlags { None = 0, Below = 4 }
 
 	/// <summary>Move translates; a downward move stops on the top of a solid box below (grounded).</summary>
 	public class CharacterController : Collider
@@ -192,7 +185,7 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 		public static void IgnoreLayerCollision(int layer1, int layer2) { ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
+		internal static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
@@ -200,7 +193,7 @@ namespace UnityEngine
 		}
 		static IEnumerable<BoxCollider> Boxes()
 		{
-			return Engine.Scene().SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b && b.enabled).ToList();
+			return Engine.Scene().SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b).ToList();
 		}
 		/// <summary>Distance along the ray to the box (in world units), or -1.</summary>
 		static float Hit(BoxCollider box, Vector3 origin, Vector3 dir, float distance)
