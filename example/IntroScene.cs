@@ -14,12 +14,7 @@ public static class IntroScene
 		// are the ground the cubes walk on (y 0).
 		Kit.Add<GameBounds>(Kit.Obj("GameBounds"), "bounds", new Vector2(40, 12), "anchor", SpriteAnchor.LowerCenter);
 		GameObject dummy = Kit.Obj("Dummy", 0, 6, 0);
-		GameObject cam = Kit.Obj("Main Camera", 0, 6, -15);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam, "orthographicSize", 6f);
-		Kit.Add<Camera2D>(cam, "target", dummy.transform,
-			"movementVars", new Camera2DMovementVariables { FollowtargetY = true },
-			"positionVars", new Camera2DPositionVariables { Heightoffset = 0 });
+		GameObject cam = CutsceneCamera(dummy);
 
 		TitleScene.BuildMusicManager();
 		GameObject manager = Kit.Obj("IntroManager");
@@ -52,6 +47,18 @@ public static class IntroScene
 	}
 
 	/// <summary>A GUITexture (viewport position) with the given alpha.</summary>
+	/// <summary>The main camera of the cutscenes: size 6, its Camera2D following the target.</summary>
+	public static GameObject CutsceneCamera(GameObject target)
+	{
+		GameObject cam = Kit.Obj("Main Camera", 0, target.transform.position.y, -15);
+		cam.tag = "MainCamera";
+		Kit.Add<Camera>(cam, "orthographicSize", 6f);
+		Kit.Add<Camera2D>(cam, "target", target.transform,
+			"movementVars", new Camera2DMovementVariables { FollowtargetY = true },
+			"positionVars", new Camera2DPositionVariables { Heightoffset = 0 });
+		return cam;
+	}
+
 	static void Gui(string path, float x, float y, float z, float alpha)
 	{
 		Kit.Add<GUITexture>(Kit.Obj(path, x, y, z), "color", new Color(1, 1, 1, alpha));

@@ -15,12 +15,7 @@ public static class OutroScene
 		Kit.Add<GUIText>(Kit.Obj("DialogText", 0.5f, 0.85f));
 		GameObject dummy = Kit.Obj("Dummy", 0, 3, 0);
 
-		GameObject cam = Kit.Obj("Main Camera", 0, 3, -15);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam, "orthographicSize", 6f);
-		Kit.Add<Camera2D>(cam, "target", dummy.transform,
-			"movementVars", new Camera2DMovementVariables { FollowtargetY = true },
-			"positionVars", new Camera2DPositionVariables { Heightoffset = 0 });
+		IntroScene.CutsceneCamera(dummy);
 
 		// The ground the cubes' controllers stand on (top at y 0).
 		Kit.Add<BoxCollider>(Kit.Obj("Floor", 0, -0.5f, 0), "size", new Vector3(60, 1, 10));
