@@ -15,9 +15,7 @@ public static class CreatorScene
 
 	public static void Build()
 	{
-		GameObject cam = Kit.Obj("Main Camera", 0, 0, -10);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam);
+		Kit.MainCamera(0, 0, -10);
 
 		var robot = (GameObject)Object.Instantiate(Prefabs.Robot());
 		robot.name = "Robot";

@@ -9,9 +9,7 @@ public static class FightScene
 		Kit.Add<GameManager>(Kit.Obj("GameManager"));
 		GameObject mid = Kit.Obj("DummyMidPoint");
 		Kit.Add<CameraMidPoint>(mid);
-		GameObject cam = Kit.Obj("Main Camera", 0, 1, -15);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam, "orthographicSize", 8f);
+		GameObject cam = Kit.MainCamera(0, 1, -15, 8);
 		Kit.Add<Camera2D>(cam, "target", mid.transform, "positionVars", new Camera2DPositionVariables { Heightoffset = 1 });
 
 		// The stage: four background layers and the ground the robots stand on (wheels at y -4 to -4.5).

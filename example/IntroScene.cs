@@ -24,11 +24,7 @@ public static class IntroScene
 		Kit.Add<GUIText>(Kit.Obj("DialogText", 0.5f, 0.2f, 0));
 		Gui("Logo", 0.5f, 0.6f, 0, 0);
 		Gui("BraroMex", 100, 100, 0, 1);
-		GameObject skip = Kit.Obj("Skip", 0.9f, 0.05f, 0);
-		skip.tag = "Text";
-		Kit.Add<GUIText>(skip);
-		Kit.Add<LevelLoader>(skip, "level", "TitleScreen", "takeYourtime", true);
-		Kit.Add<SkipSceneButton>(skip);
+		SkipButton();
 
 		Cube("WhiteCube", -9, 1);
 		Cube("BlackCube", 9, -1);
@@ -46,19 +42,27 @@ public static class IntroScene
 		Gui("Cube2", 0.825f, 1.5f, -1, 1);
 	}
 
-	/// <summary>A GUITexture (viewport position) with the given alpha.</summary>
+	/// <summary>The cutscenes' "Skip" (its label in the locale's language): loads the title.</summary>
+	public static void SkipButton()
+	{
+		GameObject skip = Kit.Obj("Skip", 0.9f, 0.05f, 0);
+		skip.tag = "Text";
+		Kit.Add<GUIText>(skip);
+		Kit.Add<LevelLoader>(skip, "level", "TitleScreen", "takeYourtime", true);
+		Kit.Add<SkipSceneButton>(skip);
+	}
+
 	/// <summary>The main camera of the cutscenes: size 6, its Camera2D following the target.</summary>
 	public static GameObject CutsceneCamera(GameObject target)
 	{
-		GameObject cam = Kit.Obj("Main Camera", 0, target.transform.position.y, -15);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam, "orthographicSize", 6f);
+		GameObject cam = Kit.MainCamera(0, target.transform.position.y, -15, 6);
 		Kit.Add<Camera2D>(cam, "target", target.transform,
 			"movementVars", new Camera2DMovementVariables { FollowtargetY = true },
 			"positionVars", new Camera2DPositionVariables { Heightoffset = 0 });
 		return cam;
 	}
 
+	/// <summary>A GUITexture (viewport position) with the given alpha.</summary>
 	static void Gui(string path, float x, float y, float z, float alpha)
 	{
 		Kit.Add<GUITexture>(Kit.Obj(path, x, y, z), "color", new Color(1, 1, 1, alpha));

@@ -42,6 +42,15 @@ public static class Kit
 		return go;
 	}
 
+	/// <summary>The camera the player sees through (tagged MainCamera), looking down z at an orthographic size.</summary>
+	public static GameObject MainCamera(float x, float y, float z, float size = 5)
+	{
+		GameObject cam = Obj("Main Camera", x, y, z);
+		cam.tag = "MainCamera";
+		Add<Camera>(cam, "orthographicSize", size);
+		return cam;
+	}
+
 	public static Texture2D Tex(string name) { return new Texture2D(64, 64) { name = name }; }
 	public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 

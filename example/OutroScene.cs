@@ -1,5 +1,5 @@
 // Scene 5, Outro: what OutroManager, CharacterCube and WantedObject look up, with the toolkit's sprites
-// and movement on the cubes, the 2D camera, the music and the locale on the manager's object.
+// and movement on the cubes, the 2D camera, the music, the locale on the manager's object and the Skip button.
 using UnityEngine;
 
 public static class OutroScene
@@ -13,6 +13,7 @@ public static class OutroScene
 		TitleScene.BuildMusicManager();
 
 		Kit.Add<GUIText>(Kit.Obj("DialogText", 0.5f, 0.85f));
+		IntroScene.SkipButton();
 		GameObject dummy = Kit.Obj("Dummy", 0, 3, 0);
 
 		IntroScene.CutsceneCamera(dummy);

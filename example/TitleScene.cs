@@ -20,6 +20,8 @@ public static class TitleScene
 			Kit.Add<GeneralManager>(gm, "sampleBoxPrefab", Prefabs.SampleBox());
 		}
 		Kit.Add<TitleManager>(Kit.Obj("TitleManager"));
+		// What the player sees: the title art, the raised section and the pictures at its top corners.
+		Kit.MainCamera(0, 0, -10, 6);
 
 		Kit.Visual(Kit.Obj("Title", 0, 12, -0.6f), "TitleScreen/title");
 		Kit.Visual(Kit.Obj("Robot", 0, -12, 1), "TitleScreen/robot");

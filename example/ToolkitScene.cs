@@ -16,9 +16,7 @@ public static class ToolkitScene
 				Clip("Blink", 3, SpritePlayMode.Backwards, -1), Clip("Wave", 3, SpritePlayMode.Forward, 2) });
 		Kit.Add<Character2DMovement>(player);
 
-		GameObject cam = Kit.Obj("Main Camera", 4, 5, -15);
-		cam.tag = "MainCamera";
-		Kit.Add<Camera>(cam);
+		GameObject cam = Kit.MainCamera(4, 5, -15);
 		Kit.Add<Camera2D>(cam, "target", player.transform);
 		Kit.Add<GUITexture>(Kit.Obj("Main Camera/CameraFade"), "color", new Color(0, 0, 0, 0));
 

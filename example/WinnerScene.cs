@@ -11,6 +11,7 @@ public static class WinnerScene
 			Kit.Add<WinnerBox>(Kit.Visual(Kit.Obj("WinnerBox" + i, i == 1 ? -3 : 3, 0, 0)));
 			Kit.Add<ParticleEmitter>(Kit.Obj("ConfettiBox" + i, i == 1 ? -3 : 3, 3, 0));
 		}
+		Kit.MainCamera(0, 0, -10);
 		Kit.Obj("Winner", 0, 10, 0);
 		// The buttons wait off screen until ShowWinner brings the ones that apply.
 		Kit.Add<RematchButton>(Kit.Label("RematchButton", 30, 0, 0));

@@ -7,7 +7,7 @@ public class CreatorTests
 {
 	static GameRun Creator(string button = "VS/VSPlayerButton")
 	{
-		return new GameRun("TitleScreen").Do("click " + button, "wait 3.5");
+		return new GameRun("TitleScreen").Menu(button).Do("wait 3.5");
 	}
 
 	/// <summary>A face, then create / auto / load, then (unless loading) the robot type.</summary>
@@ -247,7 +247,7 @@ public class CreatorTests
 	{
 		var run = new GameRun("TitleScreen");
 		int[][] strengths = SaveBefore(run, 3, "B");
-		Start(run.Do("click VS/VSPlayerButton", "wait 3.5"), 5, "Load");
+		Start(run.Menu("VS/VSPlayerButton").Do("wait 3.5"), 5, "Load");
 		Assert.Equal(CreatorStateEnum.LoadRobot, Gm(run).CurrentCreatorState);
 		Assert.All(Object.FindObjectsOfType(typeof(SlotButton)).Cast<SlotButton>(), s => Assert.False(s.SavingMode));
 

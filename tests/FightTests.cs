@@ -33,7 +33,7 @@ public class FightTests : System.IDisposable
 		PlayerPrefs.SetInt("ArcadeLevel", level);
 		PlayerPrefsX.SetBool("Unbeaten", true);
 		PlayerPrefsX.SetBool("UnbeatenFights", true);
-		return run.Do("wait 1", "click ArcadeOptions/Continue", level == 3 ? "wait 14" : "wait 12");
+		return run.Menu("ArcadeOptions/Continue").Do(level == 3 ? "wait 14" : "wait 12");
 	}
 
 	/// <summary>VS as the creator leaves it (SaveSlot's names, tags, control and side; StartStage's kept

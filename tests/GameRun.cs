@@ -25,6 +25,19 @@ public class GameRun
 		return this;
 	}
 
+	// The title's sections and the button that raises each (the rest of the way starts at Main).
+	static readonly Dictionary<string, string> Raiser = new Dictionary<string, string> {
+		["VS"] = "Main/VSModeButton", ["Difficulty"] = "VS/VSCPUButton", ["ArcadeOptions"] = "Main/ArcadeModeButton", ["Options"] = "Main/OptionsButton" };
+
+	/// <summary>On a new title, raises the button's section as a player would, then clicks the button.</summary>
+	public GameRun Menu(string button)
+	{
+		string section = button.Split('/')[0];
+		if (Raiser.TryGetValue(section, out string by)) Menu(by).Do("wait 2");
+		else Do("wait 5");
+		return Do("click " + button);
+	}
+
 	public GameObject Find(string path) { return Host.FindAny(path); }
 
 	/// <summary>The output lines that contain the text, in order.</summary>

@@ -102,7 +102,7 @@ public class TitleTests
 	[Fact]
 	public void LanguageButtonSwitchesEveryLabelAndIsSaved()
 	{
-		var run = Title("click Options/LanguageButton");
+		var run = new GameRun("TitleScreen").Menu("Options/LanguageButton");
 		Assert.Equal(("ES", "ES"), (PlayerPrefs.GetString("Language"), Locale().CurrentLocale));
 		Assert.Equal(Locale().GetText("VSMode"), Text(run, "Main/VSModeButton"));
 		Assert.NotEqual("VS Mode", Text(run, "Main/VSModeButton"));
@@ -115,7 +115,7 @@ public class TitleTests
 	[Fact]
 	public void MusicAndSoundTogglesFlipTheirLabelsAndSettings()
 	{
-		var run = Title("click Options/MusicButton", "wait 3");
+		var run = new GameRun("TitleScreen").Menu("Options/MusicButton").Do("wait 3");
 		Assert.Equal(("Music: Off", 0), (Text(run, "Options/MusicButton"), PlayerPrefs.GetInt("MusicOn")));
 		Assert.Equal(0f, run.Find("MusicManager").audio.volume);
 		int plays = run.Seen("play Music/TitleScreen").Count;
