@@ -109,7 +109,7 @@ public class Game
 		{
 			case "quit": return false;
 			case "load": Host.LoadScene(arg); break;
-			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "wait": Wait(Number(arg)); break;
 			case "click":
 				if ((go = Reachable(arg)) == null) break;
 				Input.mousePosition = ScreenOf(go);
