@@ -52,6 +52,9 @@ public class ToolkitTests
 
 		sprite.PlayAnimation("Walk");
 		Assert.Same(sprite.SpriteAnimationClips[1].TextureAtlas, sprite.renderer.material.mainTexture);
+		Material own = sprite.renderer.material;
+		sprite.FilterMode = FilterMode.Point;
+		Assert.Same(own, sprite.renderer.material);
 		run.Do("wait 1");
 		// 10 frames a second; the leftover time is dropped at each frame, so a frame lasts 6 steps of 1/50 s.
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 0, 1, 2 }, messages.Frames);
@@ -78,7 +81,7 @@ public class ToolkitTests
 	}
 
 	[Theory]
-	[InlineData(true, new[] { 1, 2, 2, 2 })]
+	[InlineData(true, new[] { 1, 2, 0, 1, 2, 2 })]
 	[InlineData(false, new[] { 1, 2, 0, 1, 2, 0 })]
 	public void AFiniteClipCountsItsLoopsThenHoldsOrWrapsAndFreezes(bool clamp, int[] frames)
 	{
@@ -100,7 +103,9 @@ public class ToolkitTests
 		sprite.SetAnimationFrameRateByName("Walk", 50);
 		sprite.PlayAnimation("Walk");
 		run.Game.Step(2);
+		Assert.True(sprite.IsPlaying("Walk"));
 		sprite.PauseAnimation();
+		Assert.False(sprite.IsPlaying(1));
 		run.Game.Step(3);
 		Assert.Equal(new[] { 1, 2 }, messages.Frames);
 		sprite.ResumeAnimation();
@@ -119,6 +124,10 @@ public class ToolkitTests
 		Assert.Equal("Blink", sprite.CurrentAnimationName);
 		Near(sprite.SpriteAnimationClips[2].AnimationUVRects[2].x, sprite.GetComponent<MeshFilter>().mesh.uv[0].x, 0.0001f);
 		Assert.Same(sprite.SpriteAnimationClips[2].TextureAtlas, sprite.renderer.sharedMaterial.mainTexture);
+
+		sprite.SpriteAnimationClips = new SpriteAnimationClip[0];
+		sprite.StopAnimation();
+		Assert.Equal(SpriteState.Stopped, sprite.AnimationState);
 	}
 
 	// ---- L2 AnimaSingleSprite ----
@@ -148,6 +157,12 @@ public class ToolkitTests
 		sprite.SpritePlane = SpritePlane.ZX;
 		Assert.Equal(new Vector3(40, 0, 20), sprite.GetComponent<MeshFilter>().sharedMesh.bounds.max);
 		sprite.SpritePlane = SpritePlane.YZ;
+		Assert.Equal(new Vector3(0, 20, 40), sprite.GetComponent<MeshFilter>().sharedMesh.bounds.max);
+
+		// A copy resized builds its own mesh and leaves the original's alone.
+		var copy = (AnimaSingleSprite)Object.Instantiate(sprite);
+		run.Game.Step();
+		copy.Size = new Vector2(2, 2);
 		Assert.Equal(new Vector3(0, 20, 40), sprite.GetComponent<MeshFilter>().sharedMesh.bounds.max);
 	}
 
@@ -284,21 +299,31 @@ public class ToolkitTests
 	// ---- L7 CharacterGridMovement, ClampToGrid ----
 
 	[Theory]
-	[InlineData("Horizontal", 1, 21, 8)]
-	[InlineData("Horizontal", -1, 19, 8)]
-	[InlineData("Vertical", 1, 20, 9.04f)]
-	[InlineData("Vertical", -1, 20, 7.12f)]
-	public void OneInputMovesTheCrateOneCellAndStopsNearTheGrid(string axis, float value, float x, float y)
+	[InlineData("Horizontal", 1, 21, 8, 4)]
+	[InlineData("Horizontal", -1, 19, 8, 4)]
+	[InlineData("Vertical", 1, 20, 9, 4)]
+	[InlineData("Vertical", -1, 20, 7, 4)]
+	[InlineData("Horizontal", 1, 21, 8, 1)]      // slow: the first frames stay near the starting line
+	public void OneInputMovesTheCrateOneCellAndStopsOnTheGrid(string axis, float value, float x, float y, float speed)
 	{
 		Transform crate = run.Find("Crate").transform;
-		run.Do("axis " + axis + " " + value, "wait 0.02", "axis " + axis + " 0", "wait 1");
-		// ClampToGrid snaps x (and z), not y: a vertical step stops within 1/8 of the line.
+		Host.Set(crate.GetComponent<CharacterGridMovement>(), "speed", speed);
+		run.Do("axis " + axis + " " + value, "wait 0.02", "axis " + axis + " 0", "wait " + 4 / speed);
 		Near(new Vector3(x, y, 0), crate.position);
 		Assert.True(crate.GetComponent<ClampToGrid>().enabled);
 	}
 
 	[Fact]
-	public void ClampToGridSnapsXAndZOnly()
+	public void AStepThatTheBoundsStopEndsOnTheNearestLineAndTheNextInputMoves()
+	{
+		run.Do("move Crate 1 8 0", "wait 0.1", "axis Horizontal -1", "wait 0.02", "axis Horizontal 0", "wait 1");
+		Near(new Vector3(1, 8, 0), run.Find("Crate").transform.position);
+		run.Do("axis Horizontal 1", "wait 0.02", "axis Horizontal 0", "wait 1");
+		Near(new Vector3(2, 8, 0), run.Find("Crate").transform.position);
+	}
+
+	[Fact]
+	public void ClampToGridSnapsXAndY()
 	{
 		Transform crate = run.Find("Crate").transform;
 		var grid = crate.GetComponent<ClampToGrid>();
@@ -306,7 +331,7 @@ public class ToolkitTests
 		crate.position = new Vector3(20.9f, 8.4f, 0.3f);
 		Host.Set(crate.GetComponent<CharacterGridMovement>(), "fixedZPosition", 0.3f);
 		run.Game.Step();
-		Near(new Vector3(20, 8.4f, 0), crate.position);
+		Near(new Vector3(20, 8, 0.3f), crate.position);
 	}
 
 	// ---- L8 CineBackground ----
@@ -443,6 +468,16 @@ public class ToolkitTests
 		run.Do("wait 0.6");
 		Assert.Equal(end, fade.color.a);
 		Assert.Equal(type == CameraFadeType.FadeOut ? 0 : 1, fade.color.r);
+	}
+
+	[Fact]
+	public void ACameraFadeWithoutAFadeChildStillEndsTheCutscene()
+	{
+		Object.Destroy(run.Find("Main Camera/CameraFade"));
+		CutsceneTrigger trigger = Cutscene(new CutsceneAction { Type = CutsceneActionType.CameraFade, FadeType = CameraFadeType.FadeIn, SecondsToWaitFor = 0.5f });
+		run.Do("wait 0.1", "hit Player Cutscene", "wait 0.6");
+		Assert.False(trigger.IsExecuting);
+		Assert.Empty(run.Seen("Exception"));
 	}
 
 	[Theory]

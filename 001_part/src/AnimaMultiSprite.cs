@@ -574,9 +574,7 @@ public class AnimaMultiSprite : MonoBehaviour
     /// <returns>Returns true if the animation is playing, false if not.</returns>
     public bool IsPlaying(int index)
     {
-        // This only compares the clip index, not the animation state; a stopped or paused clip
-        // still counts as playing.
-        if (this.CurrentAnimationIndex == index)
+        if (this.CurrentAnimationIndex == index && this.animationState == SpriteState.Playing)
         {
             return true;
         }
@@ -593,7 +591,7 @@ public class AnimaMultiSprite : MonoBehaviour
     {
         int index = this.GetAnimationIndexByName(animationName);
 
-        if (index == this.CurrentAnimationIndex)
+        if (index == this.CurrentAnimationIndex && this.animationState == SpriteState.Playing)
         {
             return true;
         }
@@ -639,9 +637,8 @@ public class AnimaMultiSprite : MonoBehaviour
     /// <param name="frame">Animation frame to play.</param>
     public void PlayAnimation(int animationIndex, int frame)
     {
-        // Only the lower bound is checked. An index past the end throws IndexOutOfRangeException,
-        // and -1 from a name that was not found prints the out-of-bounds message.
-        if (this.SpriteAnimationClips.Length != 0 && animationIndex >= 0)
+        // An index past the end, or -1 from a name that was not found, prints the out-of-bounds message.
+        if (this.SpriteAnimationClips.Length != 0 && animationIndex >= 0 && animationIndex < this.SpriteAnimationClips.Length)
         {
             if (SpriteAnimationClips[animationIndex] != null)
             {
@@ -708,10 +705,14 @@ public class AnimaMultiSprite : MonoBehaviour
         this.animationState = SpriteState.Stopped;
         this.currentAnimationFrame = 0;
 
+        // With no clips, or no packed rects in the current one, there is no frame to show.
+        if (this.SpriteAnimationClips.Length == 0 || SpriteAnimationClips[currentAnimation].AnimationUVRects.Length == 0)
+        {
+            return;
+        }
+
         if (this.autoResize)
         {
-            // This indexes frame 0 of the current clip without a bounds check, so a clip with no
-            // rects throws here.
             Rect currentAnimationInfo = SpriteAnimationClips[this.currentAnimation].AnimationUVRects[this.currentAnimationFrame];
             Texture2D currentAnimationAtlas = SpriteAnimationClips[this.currentAnimation].TextureAtlas;
 
@@ -766,7 +767,7 @@ public class AnimaMultiSprite : MonoBehaviour
     /// <param name="frame">Animation frame to play.</param>
     public void PoseAnimation(int animationIndex, int frame)
     {
-        if (this.SpriteAnimationClips.Length != 0 && animationIndex >= 0)
+        if (this.SpriteAnimationClips.Length != 0 && animationIndex >= 0 && animationIndex < this.SpriteAnimationClips.Length)
         {
             if (SpriteAnimationClips[animationIndex] != null)
             {
@@ -1242,6 +1243,11 @@ public class AnimaMultiSprite : MonoBehaviour
                         {
                             material = this.renderer.sharedMaterial;
                         }
+                        else
+                        {
+                            // The sprite's own instance, as PlayAnimation uses at runtime.
+                            material = this.renderer.material;
+                        }
 
                         if (material == null)
                         {
@@ -1319,7 +1325,7 @@ public class AnimaMultiSprite : MonoBehaviour
     private void StepAnimationFrame(float time)
     {
         // Frames only advance when the clip has more than one texture; a single-texture clip falls
-        // to the block at the end instead and reports a loop end on every LateUpdate call.
+        // to the block at the end instead and reports a loop end once each frame interval.
         if (this.SpriteAnimationClips.Length > 0 && this.SpriteAnimationClips[currentAnimation].AnimationUVRects != null &&
             this.SpriteAnimationClips[currentAnimation].Textures.Length > 1)
         {
@@ -1362,10 +1368,10 @@ public class AnimaMultiSprite : MonoBehaviour
                     {
                         if (this.SpriteAnimationClips[currentAnimation].ClipPlayMode == SpritePlayMode.Forward)
                         {
-                            // Wrap back to the first frame when clamping is off or the loop count
-                            // is -1; otherwise step back onto the last valid frame and hold it
-                            // there.
-                            if (!ClampAnimationAtEnd || this.currentLoopCount == -1)
+                            // Wrap back to the first frame when clamping is off, the loop count is
+                            // -1 or loops remain; after the last loop step back onto the last
+                            // valid frame and hold it there.
+                            if (!ClampAnimationAtEnd || this.currentLoopCount == -1 || this.currentLoopCount > 1)
                             {
                                 currentAnimationFrame = 0;
                             }
@@ -1378,7 +1384,7 @@ public class AnimaMultiSprite : MonoBehaviour
                         {
                             // Mirror of the forward case: wrap to the last frame, or step back
                             // onto frame 0 and hold it.
-                            if (!ClampAnimationAtEnd || this.currentLoopCount == -1)
+                            if (!ClampAnimationAtEnd || this.currentLoopCount == -1 || this.currentLoopCount > 1)
                             {
                                 currentAnimationFrame = (SpriteAnimationClips[currentAnimation].AnimationUVRects.Length - 1);
                             }
@@ -1434,8 +1440,14 @@ public class AnimaMultiSprite : MonoBehaviour
         if (this.SpriteAnimationClips.Length > 0 && this.SpriteAnimationClips[currentAnimation].AnimationUVRects != null &&
             this.SpriteAnimationClips[currentAnimation].Textures.Length == 1)
         {
-            // Send a message to game object attached to as soon as an animation clip has ended.
-            this.SendMessage("OnAnimationLoopCycleEnded", this, SendMessageOptions.DontRequireReceiver);
+            currentAnimationTime += time;
+            if (currentAnimationTime >= 1.0f / this.SpriteAnimationClips[currentAnimation].Framerate)
+            {
+                currentAnimationTime = 0;
+
+                // Send a message to game object attached to as soon as an animation clip has ended.
+                this.SendMessage("OnAnimationLoopCycleEnded", this, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 

@@ -106,9 +106,11 @@ public class AnimaSingleSprite : MonoBehaviour {
 	/// Rebuilds the mesh.
 	/// </summary>
 	public void RebuildMesh() {
-		// An existing shared mesh is reused and cleared rather than replaced. Only a filter with
-		// no mesh gets a new one.
-		modelMesh = GetComponent<MeshFilter>().sharedMesh;
+		// The mesh this sprite built is reused and cleared rather than replaced. A filter with no
+		// mesh, or with one this sprite did not build (a duplicate's, still the original's), gets a new one.
+		if (modelMesh != GetComponent<MeshFilter>().sharedMesh) {
+			modelMesh = null;
+		}
 		if (modelMesh == null) { 
 			modelMesh = new Mesh();
 			modelMesh.name = "SpriteMesh";
@@ -245,10 +247,8 @@ public class AnimaSingleSprite : MonoBehaviour {
 		}
 		
 		// Normals and bounds must be recalculated after the vertices and triangles are set. UVs
-		// are set before GenerateTangents, which reads them.
-		modelMesh.Optimize();
-		modelMesh.RecalculateBounds();
-		modelMesh.RecalculateNormals();
+		// are set before Optimize, which may reorder them with the vertices, and GenerateTangents,
+		// which reads them.
 		if (twoSided) {
 			Vector2[] finalUV = new Vector2[uv.Length + uvBack.Length];
 			uv.CopyTo(finalUV, 0);
@@ -257,6 +257,9 @@ public class AnimaSingleSprite : MonoBehaviour {
 		} else {
 			modelMesh.uv = uv;
 		}
+		modelMesh.Optimize();
+		modelMesh.RecalculateBounds();
+		modelMesh.RecalculateNormals();
 		
 		GenerateTangents(modelMesh);
 	}

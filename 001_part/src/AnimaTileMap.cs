@@ -102,7 +102,7 @@ public class AnimaTileMap : MonoBehaviour {
 	/// <summary>
 	/// Draws the gizmos if the object is selected.
 	/// </summary>
-	public void DrawGizmosSelected () {
+	public void OnDrawGizmosSelected () {
 		float upperLeftX;
 		float upperLeftY;
 		GetUpperLeftPosition(out upperLeftX, out upperLeftY);

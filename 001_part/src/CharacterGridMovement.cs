@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Steps one grid cell at a time: a key press starts a move with snapping off, and movement
-/// continues until the position is within 0.125 of a grid line on both axes.
+/// continues until the position, more than 0.25 from where the step began, is within 0.125 of a
+/// grid line on both axes, or until the game bounds stop it.
 /// </summary>
 [RequireComponent(typeof(CharacterController))]
 [RequireComponent(typeof(ClampToGrid))]
@@ -19,6 +20,7 @@ public class CharacterGridMovement : MonoBehaviour
 	private bool canMove = true;
 	private float moveX;
 	private float moveY;
+	private Vector3 stepStart;
 	
 	public void Awake()
 	{
@@ -68,6 +70,7 @@ public class CharacterGridMovement : MonoBehaviour
 
 			// Only non-zero when an axis was pressed this frame, because moveX and moveY are reset
 			// to zero when a step ends.
+			this.stepStart = this.transform.position;
 			this.charController.Move(new Vector3 (moveX, moveY,0.0f) * Time.deltaTime * this.speed);
 		}
 		else
@@ -76,7 +79,10 @@ public class CharacterGridMovement : MonoBehaviour
 			Debug.Log(this.transform.position.x % this.clampToGrid.GridSizeX);
 			Debug.Log(this.transform.position.y % this.clampToGrid.GridSizeY);
 			// Both axes must be near a multiple of the grid size; C# % keeps the sign of the
-			// position, so negative coordinates are checked from below by the second test.
+			// position, so negative coordinates are checked from below by the second test. The
+			// first test keeps the starting line, still near after a frame or two at a high frame
+			// rate, from ending the step at once.
+			if (Vector3.Distance(this.stepStart, this.transform.position) > 0.25f)
 			if (this.transform.position.x % this.clampToGrid.GridSizeX <= 0.125)
 			if (this.transform.position.x % this.clampToGrid.GridSizeX >= -0.125)
 			if (this.transform.position.y % this.clampToGrid.GridSizeY <= 0.125)
@@ -93,8 +99,16 @@ public class CharacterGridMovement : MonoBehaviour
 		}
 		
 		// Same bounds clamp as the side-scroller, run after the move and every frame, including
-		// while stepping.
+		// while stepping. A step that the bounds stop ends there, and snapping takes the nearest line.
+		Vector3 unclamped = this.transform.position;
 		this.ClampPositionToGameBounds ();
+		if (this.transform.position != unclamped)
+		{
+			this.canMove = true;
+			this.clampToGrid.enabled = true;
+			this.moveX = 0.0f;
+			this.moveY = 0.0f;
+		}
 	}
 
 	private void RestoreMovement()

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Snaps the position to the grid after all Update movement each frame; gridSizeY is applied to Z,
-/// and Y is left unchanged.
+/// Snaps the position to the grid after all Update movement each frame; gridSizeX is applied to X
+/// and gridSizeY to Y.
 /// </summary>
 public class ClampToGrid : MonoBehaviour {
 	
@@ -35,7 +35,7 @@ public class ClampToGrid : MonoBehaviour {
 		// Rounds to the nearest multiple; e.g. 2.6 on a grid of 1 becomes 3. A grid size of zero
 		// gives NaN.
 		newPosition.x = Mathf.Round (newPosition.x / this.gridSizeX) * this.gridSizeX; 
-		newPosition.z = Mathf.Round (newPosition.z/ this.gridSizeY) * this.gridSizeY;
+		newPosition.y = Mathf.Round (newPosition.y/ this.gridSizeY) * this.gridSizeY;
 		transform.position = newPosition;
 	}
 }

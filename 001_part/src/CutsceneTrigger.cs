@@ -173,7 +173,8 @@ public class CutsceneTrigger : MonoBehaviour
 	private IEnumerator FadeCamera(CutsceneAction cutAction)
 	{
 		// Expects a child named "CameraFade" under the main camera.
-		GameObject fade = ((Camera.mainCamera.transform.FindChild("CameraFade")) as Transform).gameObject;
+		Transform fadeChild = Camera.mainCamera.transform.FindChild("CameraFade");
+		GameObject fade = fadeChild != null ? fadeChild.gameObject : null;
 		
 		if(fade!= null)
 		{
@@ -276,8 +277,8 @@ public class CutsceneTrigger : MonoBehaviour
 				
 				if(currentMessage.Length == CustsceneActions[currentTriggeringAction].Message.Replace("|",string.Empty).Length)
 				{
-					// The hold starts once the full text is shown, and the timer is reset only
-					// when it expires.
+					// The hold starts once the full text is shown; the timer is reset when it
+					// expires and when a message begins.
 					currentMessageWaitTime += Time.deltaTime;
 					if(currentMessageWaitTime >= CustsceneActions[currentTriggeringAction].SecondsToWaitFor)
 					{
@@ -294,6 +295,7 @@ public class CutsceneTrigger : MonoBehaviour
 	{
 		currentMessageIndex = 0;
 		currentMessage = string.Empty;
+		currentMessageWaitTime = 0;
 		
 		// Keeps yielding after the text is complete, so the action lasts until the message is
 		// closed.
