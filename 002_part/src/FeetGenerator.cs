@@ -11,7 +11,7 @@ public class FeetGenerator : MonoBehaviour
     private GameObject cylinderPrefab;
 
 	[SerializeField]
-	private FriendlyBoxInfo[] boxesInfo = new FriendlyBoxInfo[7];
+	private FriendlyBoxInfo[] boxesInfo = new FriendlyBoxInfo[6];
 
 	[SerializeField]
 	private bool canControlPlayer1;
@@ -399,7 +399,7 @@ public class FeetGenerator : MonoBehaviour
 			this.boxes.Add((GameObject)Instantiate(this.boxPrefab, this.transform.position + new Vector3(+1.0f, 1.0f, 0.0f), Quaternion.identity));
 			this.boxes.Add((GameObject)Instantiate(this.boxPrefab, this.transform.position + new Vector3(+2.0f, 1.0f, 0.0f), Quaternion.identity));
 
-		// The loops run over boxesInfo.Length (7 by default) but only six boxes are made, so the
+		// The loops run over boxesInfo.Length (6 by default, one per box made), so the
 		// array length has to match the box count.
 		for (int i = 0; i < this.boxesInfo.Length; i++)
 		{
