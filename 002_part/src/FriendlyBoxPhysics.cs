@@ -273,7 +273,7 @@ public class FriendlyBoxPhysics : MonoBehaviour
 			else if(!tag.Contains("Character"))
 			{
 				
-				if(!gameManager.SomeoneLost && !GetComponent<FriendlyBoxFace>().Dead)
+				if(!gameManager.SomeoneLost && !(GetComponent<FriendlyBoxFace>() && GetComponent<FriendlyBoxFace>().Dead))
 				{
 				if(PlayerPrefsX.GetBool("SoundOn"))
 				{
