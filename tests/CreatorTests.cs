@@ -127,6 +127,9 @@ public class CreatorTests
 		Assert.Equal(shown.Speed.ToString(), Text(run, "GUI/CubeStats/Speed/Value"));
 		Assert.Equal(shown.Speed / 10f, run.Find("GUI/CubeStats/Speed/BarValue").transform.localScale.x);
 		Assert.Equal((shown.Speed <= 4 ? 1f : shown.Speed < 7 ? 1f : 0f, shown.Speed <= 4 ? 0f : 1f, 0f), Rgb(run, "GUI/CubeStats/Speed/BarValue/Value"));
+		Free()[1].name = "Next"; // hovered while the stats still show: the bars stay visible
+		run.Do("enter Next", "wait 1");
+		Assert.Equal(1f, Colour(run, "GUI/CubeStats/Speed/BarValue/Value").a);
 		run.Do("exit Pick");
 		Assert.Equal(0f, Colour(run, "GUI/CubeStats/Speed").a);
 

@@ -50,6 +50,7 @@ public class BoxStats : MonoBehaviour
     {
         // Stats are drawn on a 0 to 10 scale. For example, strength 7 gives a bar 0.7 wide.
         float maximumValue = 10.0f;
+        float alpha = showing ? 1.0f : 0.0f;
         transform.Find( "Strength/Value" ).GetComponent<TextMesh>().text = strength.ToString();
         transform.Find( "Speed/Value" ).GetComponent<TextMesh>().text = speed.ToString();
         transform.Find( "Constitution/Value" ).GetComponent<TextMesh>().text = constitution.ToString();
@@ -74,29 +75,29 @@ public class BoxStats : MonoBehaviour
 
         // Ratio at most 0.4 is red, below 0.7 is yellow, otherwise green. For example, 4 is red, 6
         // is yellow and 7 is green. The colours have alpha 0, so the fade-in below brings them to
-        // full opacity.
+        // full opacity; when the box is already showing no fade-in runs, so they take alpha 1.
         if ( ( strength / maximumValue ) <= 0.4f )
-            transform.Find( "Strength/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, 0.0f );
+            transform.Find( "Strength/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, alpha );
         else if ( ( strength / maximumValue ) < 0.7f )
             transform.Find( "Strength/BarValue/Value" )
-                     .renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, 0.0f );
-        else transform.Find( "Strength/BarValue/Value" ).renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, 0.0f );
+                     .renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, alpha );
+        else transform.Find( "Strength/BarValue/Value" ).renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, alpha );
         
         if ( ( speed / maximumValue ) <= 0.4f ) 
-            transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, 0.0f );
+            transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, alpha );
         else if ( ( speed / maximumValue ) < 0.7f ) 
-            transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, 0.0f );
-        else transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, 0.0f );
+            transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, alpha );
+        else transform.Find( "Speed/BarValue/Value" ).renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, alpha );
         
         if ( ( constitution / maximumValue ) <= 0.4f )
             transform.Find( "Constitution/BarValue/Value" )
-                     .renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, 0.0f );
+                     .renderer.material.color = new Color( 1.0f, 0.0f, 0.0f, alpha );
         else if ( ( constitution / maximumValue ) < 0.7f )
             transform.Find( "Constitution/BarValue/Value" )
-                     .renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, 0.0f );
+                     .renderer.material.color = new Color( 1.0f, 1.0f, 0.0f, alpha );
         else
             transform.Find( "Constitution/BarValue/Value" )
-                     .renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, 0.0f );
+                     .renderer.material.color = new Color( 0.0f, 1.0f, 0.0f, alpha );
 
         // The fade waits until the new values and colours are in place.
         yield return new WaitForEndOfFrame();
