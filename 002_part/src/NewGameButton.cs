@@ -17,8 +17,9 @@ public class NewGameButton : MonoBehaviour
         GeneralManager generalManager = ( GeneralManager ) FindObjectOfType( typeof(GeneralManager) );
         generalManager.VersusCPU = true;
         generalManager.ArcadeMode = true;
-        // A new run starts at level 0 and leaves Continuing as it was.
+        // A new run starts at level 0, not as a continued one.
         generalManager.ArcadeLevel = 0;
+        generalManager.Continuing = false;
         StartCoroutine( LoadRobotCreator() );
     }
 
