@@ -171,10 +171,10 @@ public class FightTests : System.IDisposable
 		Assert.Equal(edge, robot.position.x, 3);
 		Rigidbody wheel = run.Find(wheelPath).rigidbody;
 		robot.position += Vector3.up * 2;
-		run.Do("key " + jump);
+		run.Do("key " + jump, "wait 0.02"); // a press is taken at the next physics step
 		Assert.Equal(Vector3.zero, wheel.velocity);
 		robot.position -= Vector3.up * 2;
-		run.Do("key " + jump);
+		run.Do("key " + jump, "wait 0.02");
 		Assert.Equal(10, wheel.velocity.y, 3); // an impulse of 50 on a wheel of mass 5
 		HingeJoint hinge = Get<HingeJoint>(run, "Robot" + p + "/BoxMace/Box0");
 		float speed = hinge.motor.targetVelocity;

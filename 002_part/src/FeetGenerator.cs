@@ -28,6 +28,8 @@ public class FeetGenerator : MonoBehaviour
 	private bool canCPUControl;
 	private int state;
 	private MaceSide side;
+	private bool jumpPlayer1;
+	private bool jumpPlayer2;
 
 	public FriendlyBoxInfo[] BoxesInfo
 	{
@@ -94,8 +96,19 @@ public class FeetGenerator : MonoBehaviour
 		yield return new WaitForSeconds(2.0f);
     }
 
+	public void Update()
+	{
+		this.jumpPlayer1 |= Input.GetKeyDown(KeyCode.W) && Time.timeScale > 0.0f;
+		this.jumpPlayer2 |= Input.GetKeyDown(KeyCode.UpArrow) && Time.timeScale > 0.0f;
+	}
+
 	public void FixedUpdate()
 	{
+		// GetKeyDown holds for one rendered frame, which may have no physics step or several, so
+		// Update keeps a jump press (none while paused) for the next step to take here.
+		bool jump1 = this.jumpPlayer1, jump2 = this.jumpPlayer2;
+		this.jumpPlayer1 = this.jumpPlayer2 = false;
+
 		if (this.canCPUControl)
 		{
 			this.HandleAI();
@@ -177,7 +190,7 @@ public class FeetGenerator : MonoBehaviour
 					{
 						if (this.canControlPlayer1)
 						{
-							if (Input.GetKeyDown(KeyCode.W))
+							if (jump1)
 							{
 								// Player 1's jump impulse grows with strength, for example 20 + 30
 								// = 50 when six boxes have strength 5 each.
@@ -188,7 +201,7 @@ public class FeetGenerator : MonoBehaviour
 						
 						if (this.canControlPlayer2)
 						{
-							if (Input.GetKeyDown(KeyCode.UpArrow))
+							if (jump2)
 							{
 								// Player 2's type A jump uses a fixed 50, unlike player 1 and
 								// unlike type B.
@@ -226,7 +239,7 @@ public class FeetGenerator : MonoBehaviour
 					{
 						if (this.canControlPlayer1)
 						{
-							if (Input.GetKeyDown(KeyCode.W))
+							if (jump1)
 							{
 								this.boxes[0].GetComponent<Rigidbody>().AddForce(Vector3.up * (20.0f + this.combinedStrength), ForceMode.Impulse);
 								this.boxes[1].GetComponent<Rigidbody>().AddForce(Vector3.up * (20.0f + this.combinedStrength), ForceMode.Impulse);
@@ -235,7 +248,7 @@ public class FeetGenerator : MonoBehaviour
 						
 						if (this.canControlPlayer2)
 						{
-							if (Input.GetKeyDown(KeyCode.UpArrow))
+							if (jump2)
 							{
 								this.boxes[0].GetComponent<Rigidbody>().AddForce(Vector3.up * (20.0f + this.combinedStrength), ForceMode.Impulse);
 								this.boxes[1].GetComponent<Rigidbody>().AddForce(Vector3.up * (20.0f + this.combinedStrength), ForceMode.Impulse);
