@@ -178,9 +178,9 @@ public class FightTests : System.IDisposable
 		Assert.Equal(10, wheel.velocity.y, 3); // an impulse of 50 on a wheel of mass 5
 		HingeJoint hinge = Get<HingeJoint>(run, "Robot" + p + "/BoxMace/Box0");
 		float speed = hinge.motor.targetVelocity;
-		run.Do("key " + reverse, "key " + reverse);
+		run.Do("key " + reverse, "key " + reverse, "wait 0.02");
 		Assert.Equal(-speed, hinge.motor.targetVelocity);
-		run.Do("wait 0.1", "key " + reverse);
+		run.Do("wait 0.1", "key " + reverse, "wait 0.02");
 		Assert.Equal(speed, hinge.motor.targetVelocity);
 	}
 

@@ -19,6 +19,8 @@ public class MaceGenerator : MonoBehaviour
 
     private GameObject connectedBox;
     private GameObject hingeBox;
+    private bool swingPlayer1;
+    private bool swingPlayer2;
 
     public FriendlyBoxInfo[] BoxesInfo { get { return boxesInfo; } set { boxesInfo = value; } }
 
@@ -44,6 +46,12 @@ public class MaceGenerator : MonoBehaviour
 	{
 
 	}
+
+    public void Update()
+    {
+        swingPlayer1 |= Input.GetKeyDown(KeyCode.Space) && Time.timeScale > 0.0f;
+        swingPlayer2 |= Input.GetKeyDown(KeyCode.RightControl) && Time.timeScale > 0.0f;
+    }
 	
 	public void FixedUpdate()
 	{
@@ -54,16 +62,18 @@ public class MaceGenerator : MonoBehaviour
             transform.position = new Vector3(connectedBox.transform.position.x, connectedBox.transform.position.y + 0.25f, transform.position.z);   
         }
 
-        // GetKeyDown is true only for the frame of the press. Polled from FixedUpdate it can be
-        // missed when no physics step falls in that frame, or seen twice when two steps do.
-        if (CanControlPlayer1 && Input.GetKeyDown(KeyCode.Space) && hingeBox)
+        // GetKeyDown is true only for the frame of the press, which may have no physics step or
+        // several, so Update keeps a press (none while paused) for the next step to take here.
+        bool swing1 = swingPlayer1, swing2 = swingPlayer2;
+        swingPlayer1 = swingPlayer2 = false;
+        if (CanControlPlayer1 && swing1 && hingeBox)
         {
             // Player 1 reverses the swing with Space and player 2 with Right Control. Both checks
             // can fire on one robot if both flags are set.
             hingeBox.GetComponent<FriendlyBoxPhysics>().ChangeMotorDirection();
         }
 
-        if (CanControlPlayer2 && Input.GetKeyDown(KeyCode.RightControl) && hingeBox)
+        if (CanControlPlayer2 && swing2 && hingeBox)
         {
             hingeBox.GetComponent<FriendlyBoxPhysics>().ChangeMotorDirection();
         }
