@@ -138,6 +138,7 @@ public class FightTests : System.IDisposable
 		Assert.Equal(9, run.Find("Robot1/BoxBody").transform.childCount);
 		// Robot1 is type A with constitution 4: a body box joins at 2 (sum 18), the mace (sum 36) and feet (sum 24) at 4.
 		Assert.Equal(18, Get<FixedJoint>(run, "Robot1/BoxBody/Box1").breakForce);
+		Assert.Equal(4, Get<FriendlyBoxPhysics>(run, "Robot1/BoxBody/Box1").Constitution); // halved only while joining
 		Assert.Equal(360, Get<HingeJoint>(run, "Robot1/BoxMace/Box0").breakForce);
 		Assert.Equal(72, Get<FixedJoint>(run, "Robot1/BoxMace/Box0").breakForce);
 		Assert.All(run.Find("Robot1/BoxFeet/Box0").GetComponents<FixedJoint>(), j => Assert.Equal(24, j.breakForce));

@@ -329,11 +329,8 @@ public class BodyGenerator: MonoBehaviour{
 		
 		
 		for(int i = 1; i < boxesInfo.Length; i++){
-			// Full Constitution is set here only to be halved again below, so type A boxes end at
-			// half.
 			list[i].GetComponent<FriendlyBoxPhysics>().Constitution = boxesInfo[i].Constitution;
 			list[i].GetComponent<FriendlyBoxFace>().GenerateFace(boxesInfo[i].Eyes,boxesInfo[i].Mouth,boxesInfo[i].Accesory);
-			list[i].GetComponent<FriendlyBoxPhysics>().Constitution = Mathf.Max(1,boxesInfo[i].Constitution/2);
 		}
 
 		list[0].GetComponent<FriendlyBoxFace>().GeneratePlayerFace(robotFace);
