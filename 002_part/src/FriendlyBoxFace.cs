@@ -275,8 +275,11 @@ public class FriendlyBoxFace : MonoBehaviour
 	
 		yield return new WaitForSeconds(2.0f);
 		//change to normal face
+		if(!dead)
+		{
 		renderer.materials[2].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Mouths/boca "+mouth, typeof(Texture2D));
-		// Cleared only after the normal mouth is back, letting the next hit surprise again.
+		}
+		// Cleared only after the wait, letting the next hit surprise again.
 		surprised = false;
 		yield return 0;
 	}
