@@ -138,6 +138,7 @@ public class FightTests : System.IDisposable
 		Assert.Equal(9, run.Find("Robot1/BoxBody").transform.childCount);
 		// Robot1 is type A with constitution 4: a body box joins at 2 (sum 18), the mace (sum 36) and feet (sum 24) at 4.
 		Assert.Equal(18, Get<FixedJoint>(run, "Robot1/BoxBody/Box1").breakForce);
+		Assert.Equal(4, Get<FriendlyBoxPhysics>(run, "Robot1/BoxBody/Box1").Constitution); // halved only while joining
 		Assert.Equal(360, Get<HingeJoint>(run, "Robot1/BoxMace/Box0").breakForce);
 		Assert.Equal(72, Get<FixedJoint>(run, "Robot1/BoxMace/Box0").breakForce);
 		Assert.All(run.Find("Robot1/BoxFeet/Box0").GetComponents<FixedJoint>(), j => Assert.Equal(24, j.breakForce));
@@ -171,16 +172,16 @@ public class FightTests : System.IDisposable
 		Assert.Equal(edge, robot.position.x, 3);
 		Rigidbody wheel = run.Find(wheelPath).rigidbody;
 		robot.position += Vector3.up * 2;
-		run.Do("key " + jump);
+		run.Do("key " + jump, "wait 0.02"); // a press is taken at the next physics step
 		Assert.Equal(Vector3.zero, wheel.velocity);
 		robot.position -= Vector3.up * 2;
-		run.Do("key " + jump);
+		run.Do("key " + jump, "wait 0.02");
 		Assert.Equal(10, wheel.velocity.y, 3); // an impulse of 50 on a wheel of mass 5
 		HingeJoint hinge = Get<HingeJoint>(run, "Robot" + p + "/BoxMace/Box0");
 		float speed = hinge.motor.targetVelocity;
-		run.Do("key " + reverse, "key " + reverse);
+		run.Do("key " + reverse, "key " + reverse, "wait 0.02");
 		Assert.Equal(-speed, hinge.motor.targetVelocity);
-		run.Do("wait 0.1", "key " + reverse);
+		run.Do("wait 0.1", "key " + reverse, "wait 0.02");
 		Assert.Equal(speed, hinge.motor.targetVelocity);
 	}
 
