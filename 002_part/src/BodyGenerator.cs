@@ -331,6 +331,8 @@ public class BodyGenerator: MonoBehaviour{
 		for(int i = 1; i < boxesInfo.Length; i++){
 			list[i].GetComponent<FriendlyBoxPhysics>().Constitution = boxesInfo[i].Constitution;
 			list[i].GetComponent<FriendlyBoxFace>().GenerateFace(boxesInfo[i].Eyes,boxesInfo[i].Mouth,boxesInfo[i].Accesory);
+			// The full value once the faces are made, kept at 1 or more as while the parts were built.
+			list[i].GetComponent<FriendlyBoxPhysics>().Constitution = Mathf.Max(1,boxesInfo[i].Constitution);
 		}
 
 		list[0].GetComponent<FriendlyBoxFace>().GeneratePlayerFace(robotFace);

@@ -277,7 +277,7 @@ public class FriendlyBoxFace : MonoBehaviour
 		//change to normal face
 		if(!dead)
 		{
-		renderer.materials[2].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Mouths/boca "+mouth, typeof(Texture2D));
+			renderer.materials[2].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Mouths/boca "+mouth, typeof(Texture2D));
 		}
 		// Cleared only after the wait, letting the next hit surprise again.
 		surprised = false;
