@@ -135,7 +135,7 @@ public class GameBounds : MonoBehaviour
 		GameObject leftBoundary = new GameObject("Left Boundary");
 		leftBoundary.AddComponent<Bounds>();
 		leftBoundary.transform.parent = parentContainer.transform;
-		BoxCollider boxCollider = leftBoundary.AddComponent<BoxCollider>() as BoxCollider;
+		BoxCollider boxCollider = leftBoundary.AddComponent<BoxCollider>();
 		boxCollider.size = new Vector3(this.colliderThickness, bounds.y, this.colliderThickness);
 		boxCollider.center = new Vector3(lowerLeftX-this.colliderThickness*0.5f, lowerLeftY+bounds.y*0.5f, 0.0f);
 		
@@ -143,14 +143,14 @@ public class GameBounds : MonoBehaviour
 		GameObject rightBoundary = new GameObject("Right Boundary");
 		rightBoundary.AddComponent<Bounds>();
 		rightBoundary.transform.parent = parentContainer.transform;
-		boxCollider = rightBoundary.AddComponent<BoxCollider>() as BoxCollider;
+		boxCollider = rightBoundary.AddComponent<BoxCollider>();
 		boxCollider.size = new Vector3(this.colliderThickness, bounds.y, this.colliderThickness);
 		boxCollider.center = new Vector3(lowerLeftX+bounds.x+this.colliderThickness*0.5f, lowerLeftY+bounds.y*0.5f, 0.0f);
 		
 		GameObject topBoundary = new GameObject("Top Boundary");
 		topBoundary.AddComponent<Bounds>();
 		topBoundary.transform.parent = parentContainer.transform;
-		boxCollider = topBoundary.AddComponent<BoxCollider>() as BoxCollider;
+		boxCollider = topBoundary.AddComponent<BoxCollider>();
 		// Horizontal walls are widened by two thicknesses so they overlap the corners of the side
 		// walls.
 		boxCollider.size = new Vector3(bounds.x+this.colliderThickness*2, this.colliderThickness, this.colliderThickness);
@@ -161,7 +161,7 @@ public class GameBounds : MonoBehaviour
 		GameObject bottomBoundary = new GameObject("Bottom Boundary");
 		bottomBoundary.AddComponent<Bounds>();
 		bottomBoundary.transform.parent = parentContainer.transform;
-		boxCollider = bottomBoundary.AddComponent<BoxCollider>() as BoxCollider;
+		boxCollider = bottomBoundary.AddComponent<BoxCollider>();
 		boxCollider.size = new Vector3(bounds.x+this.colliderThickness*2, this.colliderThickness, this.colliderThickness);
 		boxCollider.center = new Vector3(lowerLeftX+bounds.x*0.5f, lowerLeftY+this.bounds.y+this.colliderThickness*0.5f, 0.0f);
 	}
