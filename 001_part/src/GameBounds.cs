@@ -49,7 +49,7 @@ public class GameBounds : MonoBehaviour
    	}
 	
 	/// <summary>
-	/// Corner names do not match their positions, but the four segments still trace the rectangle.
+	/// The four segments trace the rectangle.
 	/// </summary>
 	public void OnDrawGizmos()
 	{
@@ -59,15 +59,15 @@ public class GameBounds : MonoBehaviour
 		
 		Gizmos.color = Color.cyan;
 		
-		Vector3 lowerLeft = new Vector3 (lowerLeftX, lowerLeftY+ bounds.y,0.0f);
-		Vector3 lowerRight = new Vector3 (lowerLeftX,lowerLeftY,0.0f);
-		Vector3 upperRight = new Vector3 (lowerLeftX+bounds.x,lowerLeftY,0.0f);
-		Vector3 upperLeft = new Vector3 (lowerLeftX+bounds.x, lowerLeftY + bounds.y,0.0f);
+		Vector3 upperLeft = new Vector3 (lowerLeftX, lowerLeftY+ bounds.y,0.0f);
+		Vector3 lowerLeft = new Vector3 (lowerLeftX,lowerLeftY,0.0f);
+		Vector3 lowerRight = new Vector3 (lowerLeftX+bounds.x,lowerLeftY,0.0f);
+		Vector3 upperRight = new Vector3 (lowerLeftX+bounds.x, lowerLeftY + bounds.y,0.0f);
 		
-		Gizmos.DrawLine (lowerLeft,lowerRight);
+		Gizmos.DrawLine (upperLeft,lowerLeft);
+		Gizmos.DrawLine (lowerLeft, lowerRight);
 		Gizmos.DrawLine (lowerRight, upperRight);
 		Gizmos.DrawLine (upperRight, upperLeft);
-		Gizmos.DrawLine (upperLeft, lowerLeft);
 	}
 
 	/// <summary>
