@@ -1116,8 +1116,8 @@ public class AnimaMultiSprite : MonoBehaviour
             for (int x = 0; x <= resolution.X; ++x)
             {
                 // Extracting new width and hight from given rect
-                float uvX = (float)rect.x + (x * (rect.width / Resolution.X));
-                float uvY = (float)rect.y + (y * (rect.height / Resolution.Y));
+                float uvX = rect.x + (x * (rect.width / Resolution.X));
+                float uvY = rect.y + (y * (rect.height / Resolution.Y));
 
                 // Texture coordinates
                 uvs[i] = new Vector2(uvX, uvY);
