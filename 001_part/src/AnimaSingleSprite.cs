@@ -197,7 +197,7 @@ public class AnimaSingleSprite : MonoBehaviour {
 			}
 		}
 		
-		int j2 = 0;
+		int triangleIndex = 0;
 		index = 0;
 		
 		/// Creates the grid in stacking boxes from bottom up in an index system
@@ -206,25 +206,25 @@ public class AnimaSingleSprite : MonoBehaviour {
 				// Each cell uses its lower-left vertex, the vertex above it (+X+1), the one to its
 				// right (+1), and the upper-right one (+X+2).
 				int ind = index;
-				triangles[j2] = ind;
-				triangles[j2+1] = ind + spriteResolution.X+1;
-				triangles[j2+2] = ind + 1;
-				triangles[j2+3] = ind + spriteResolution.X+1;
-				triangles[j2+4] = ind + spriteResolution.X+2;
-				triangles[j2+5] = ind + 1;
+				triangles[triangleIndex] = ind;
+				triangles[triangleIndex+1] = ind + spriteResolution.X+1;
+				triangles[triangleIndex+2] = ind + 1;
+				triangles[triangleIndex+3] = ind + spriteResolution.X+1;
+				triangles[triangleIndex+4] = ind + spriteResolution.X+2;
+				triangles[triangleIndex+5] = ind + 1;
 				
 				if (twoSided) {
 					// The back face uses the copied vertices, offset by vertices.Length, with the
 					// opposite winding, so it faces the other way.
-					trianglesBack[j2] = ind + vertices.Length;
-					trianglesBack[j2+1] = ind + vertices.Length+1;
-					trianglesBack[j2+2] = ind + vertices.Length+spriteResolution.X+1;
-					trianglesBack[j2+3] = ind + vertices.Length+spriteResolution.X+1;
-					trianglesBack[j2+4] = ind + vertices.Length+1;
-					trianglesBack[j2+5] = ind + vertices.Length+spriteResolution.X+2;
+					trianglesBack[triangleIndex] = ind + vertices.Length;
+					trianglesBack[triangleIndex+1] = ind + vertices.Length+1;
+					trianglesBack[triangleIndex+2] = ind + vertices.Length+spriteResolution.X+1;
+					trianglesBack[triangleIndex+3] = ind + vertices.Length+spriteResolution.X+1;
+					trianglesBack[triangleIndex+4] = ind + vertices.Length+1;
+					trianglesBack[triangleIndex+5] = ind + vertices.Length+spriteResolution.X+2;
 				}
 				
-				j2 += 6;
+				triangleIndex += 6;
 				index++;
 			}
 			// This extra step skips the last vertex of each row, which starts no cell.
