@@ -114,11 +114,11 @@ public class Camera2D : MonoBehaviour
 			// Half the visible width and height at the target's depth. Clamping by them keeps the
 			// view edges inside the bounds, not just the centre. With a lower-left x of 0, a
 			// Bounds.x of 100 and a half width of 12, x is limited to 12..88.
-			float xMinBound = Mathf.Abs(camPos.x - camBtmLeftPos.x);
-			float yMinBound = Mathf.Abs(camPos.y - camBtmLeftPos.y);
+			float halfViewWidth = Mathf.Abs(camPos.x - camBtmLeftPos.x);
+			float halfViewHeight = Mathf.Abs(camPos.y - camBtmLeftPos.y);
 			
-			tempPos.x = Mathf.Clamp(tempPos.x, boundsX + xMinBound, boundsX + gameBounds.Bounds.x - xMinBound);
-			tempPos.y = Mathf.Clamp(tempPos.y, boundsY + yMinBound, boundsY + gameBounds.Bounds.y - yMinBound);
+			tempPos.x = Mathf.Clamp(tempPos.x, boundsX + halfViewWidth, boundsX + gameBounds.Bounds.x - halfViewWidth);
+			tempPos.y = Mathf.Clamp(tempPos.y, boundsY + halfViewHeight, boundsY + gameBounds.Bounds.y - halfViewHeight);
         }
 		
 		// Reset z-position by the camera's z-distance
