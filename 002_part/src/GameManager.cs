@@ -125,7 +125,7 @@ public class GameManager : MonoBehaviour
                         
                     }
                     
-                    string robot2Type;
+                    string robot1Type;
                     int robot1Face;
                     // A continued arcade run rebuilds player 1 from saved data under slot 7 and
                     // takes the face from PlayerPrefs, because there is no Robot1 carried over
@@ -142,13 +142,12 @@ public class GameManager : MonoBehaviour
                         robot1.GetComponent<Robot>().RobotFace = PlayerPrefs.GetInt("ArcadeRobotFace");
                         
                         robot1Face = PlayerPrefs.GetInt("ArcadeRobotFace");
-                        // Despite its name, robot2Type holds player 1's robot type; the CPU type
-                        // is chosen from it below.
-                        robot2Type = robot1.GetComponent<Robot>().RobotType;
+                        // The CPU type is chosen below from player 1's robot type.
+                        robot1Type = robot1.GetComponent<Robot>().RobotType;
                     }
                     else
                     {
-                        robot2Type = GameObject.Find("Robot1").GetComponent<Robot>().RobotType;
+                        robot1Type = GameObject.Find("Robot1").GetComponent<Robot>().RobotType;
                         robot1Face = GameObject.Find("Robot1").GetComponent<Robot>().RobotFace;
                     }
                     // Each arcade level fixes the CPU face, difficulty and stage; levels 0 and 2
@@ -156,7 +155,7 @@ public class GameManager : MonoBehaviour
                     switch (gm.ArcadeLevel)
                     {
                         case 0:
-                            if (robot2Type == "A")
+                            if (robot1Type == "A")
                             {
                                 GameObject.Find("RobotCPU").GetComponent<Robot>().RobotType = "B";
                             }
@@ -170,7 +169,7 @@ public class GameManager : MonoBehaviour
                             break;
                         case 1:
 
-                            if (robot2Type == "A")
+                            if (robot1Type == "A")
                             {
                                 GameObject.Find("RobotCPU").GetComponent<Robot>().RobotType = "A";
                             }
@@ -184,7 +183,7 @@ public class GameManager : MonoBehaviour
                             gm.StageSelected = BackgroundTags.Factory;
                             break;
                         case 2:
-                            if (robot2Type == "A")
+                            if (robot1Type == "A")
                             {
                                 GameObject.Find("RobotCPU").GetComponent<Robot>().RobotType = "B";
                             }
@@ -197,7 +196,7 @@ public class GameManager : MonoBehaviour
                             gm.StageSelected = BackgroundTags.City;
                             break;
                         case 3:
-                            GameObject.Find("RobotCPU").GetComponent<Robot>().RobotType = robot2Type;
+                            GameObject.Find("RobotCPU").GetComponent<Robot>().RobotType = robot1Type;
                             // The final CPU always takes a face other than the player's: face 2
                             // when the player has 1, otherwise face 1.
                             if (robot1Face == 1)
