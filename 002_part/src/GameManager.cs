@@ -321,16 +321,16 @@ public class GameManager : MonoBehaviour
         
         //To prevent collision problems due instances overlapping
         
-        FriendlyBoxFace[] objs = (FriendlyBoxFace[])FindSceneObjectsOfType(typeof(FriendlyBoxFace));
-        foreach (FriendlyBoxFace obj in objs)
+        FriendlyBoxFace[] faces = (FriendlyBoxFace[])FindSceneObjectsOfType(typeof(FriendlyBoxFace));
+        foreach (FriendlyBoxFace face in faces)
 	    {
-            Destroy(obj.gameObject);
+            Destroy(face.gameObject);
         }
         
-        FriendlyBoxCylinderFace[] cObjs = (FriendlyBoxCylinderFace[])FindSceneObjectsOfType(typeof(FriendlyBoxCylinderFace));
-        foreach (FriendlyBoxCylinderFace obj in cObjs)
+        FriendlyBoxCylinderFace[] cylinderFaces = (FriendlyBoxCylinderFace[])FindSceneObjectsOfType(typeof(FriendlyBoxCylinderFace));
+        foreach (FriendlyBoxCylinderFace cylinderFace in cylinderFaces)
 	    {
-            Destroy(obj.gameObject);
+            Destroy(cylinderFace.gameObject);
         }
         
         // Each robot is moved to its start spot and a frame passes before GenerateRobot, so that
