@@ -547,8 +547,7 @@ public class GameManager : MonoBehaviour
         }
         else 
         {
-            MusicManager mSM = (MusicManager)FindObjectOfType(typeof(MusicManager));
-            mSM.EndClip();
+            ((MusicManager)FindObjectOfType(typeof(MusicManager))).EndClip();
             // This manager, the stars, the GUI root and both robots must survive the load of
             // "Winner", because ShowWinner reads the scores, robot faces and GUI/Player there; the
             // children are kept one by one as well as their parents.
