@@ -59,11 +59,11 @@ public class LevelLoader : MonoBehaviour
 
         // The GUI, GameManager, GeneralManager and robot objects are destroyed before loading, so
         // they don't go into the next scene.
-        if ( ( GameObject ) GameObject.Find( "GUI" ) ) Destroy( GameObject.Find( "GUI" ) );
-        if ( ( GameObject ) GameObject.Find( "GameManager" ) ) Destroy( GameObject.Find( "GameManager" ) );
-        if ( ( GameObject ) GameObject.Find( "GeneralManager" ) ) Destroy( GameObject.Find( "GeneralManager" ) );
-        if ( ( GameObject ) GameObject.Find( "Robot1" ) ) Destroy( GameObject.Find( "Robot1" ) );
-        if ( ( GameObject ) GameObject.Find( "Robot2" ) ) Destroy( GameObject.Find( "Robot2" ) );
+        if ( GameObject.Find( "GUI" ) ) Destroy( GameObject.Find( "GUI" ) );
+        if ( GameObject.Find( "GameManager" ) ) Destroy( GameObject.Find( "GameManager" ) );
+        if ( GameObject.Find( "GeneralManager" ) ) Destroy( GameObject.Find( "GeneralManager" ) );
+        if ( GameObject.Find( "Robot1" ) ) Destroy( GameObject.Find( "Robot1" ) );
+        if ( GameObject.Find( "Robot2" ) ) Destroy( GameObject.Find( "Robot2" ) );
 
         Application.LoadLevel( level );
     }
@@ -83,9 +83,9 @@ public class LevelLoader : MonoBehaviour
         yield return new WaitForEndOfFrame();
         iTween.CameraFadeTo( 1.0f, 2.0f );
         
-        if ( ( GameObject ) GameObject.Find( "DialogText" ) )
+        if ( GameObject.Find( "DialogText" ) )
             iTween.FadeTo( GameObject.Find( "DialogText" ), 0.0f, 1.0f );
-        if ( ( GameObject ) GameObject.Find( "Logo" ) )
+        if ( GameObject.Find( "Logo" ) )
             iTween.FadeTo( GameObject.Find( "Logo" ), 0.0f, 1.0f );
         
         iTween.FadeTo( gameObject, 0.0f, 1.0f );
