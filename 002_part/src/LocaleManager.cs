@@ -32,28 +32,28 @@ public class LocaleManager : MonoBehaviour {
 	public void Awake () {
 		// Each line must read "id|text"; a line without '|' throws on parts[1], and a repeated id
 		// throws on Add.
-		TextAsset bindata = Resources.Load("Locale/localeEN", typeof(TextAsset)) as TextAsset;
+		TextAsset localeENAsset = Resources.Load("Locale/localeEN", typeof(TextAsset)) as TextAsset;
 		
-		StringReader str;
-		str = new StringReader(bindata.text);
+		StringReader reader;
+		reader = new StringReader(localeENAsset.text);
 		
-		string line = str.ReadLine();
+		string line = reader.ReadLine();
 		
 		while(line != null){
 			string[] parts = line.Split('|');
 			localeENHash.Add(parts[0], parts[1]);
-			line = str.ReadLine();
+			line = reader.ReadLine();
 		}
 		
-		TextAsset bindata2 = Resources.Load("Locale/localeES", typeof(TextAsset)) as TextAsset;
-		str = new StringReader(bindata2.text);
+		TextAsset localeESAsset = Resources.Load("Locale/localeES", typeof(TextAsset)) as TextAsset;
+		reader = new StringReader(localeESAsset.text);
 		
-		line = str.ReadLine();
+		line = reader.ReadLine();
 		
 		while(line != null){
 			string[] parts = line.Split('|');
 			localeESHash.Add(parts[0], parts[1]);
-			line = str.ReadLine();
+			line = reader.ReadLine();
 		}
 		
 		// Runs after both tables load, so the first ChangeLanguage broadcast can already find its
