@@ -37,8 +37,7 @@ public class IntroManager : MonoBehaviour {
 		
 		
 		public IEnumerator Start () {
-			MusicManager mum = GameObject.Find("MusicManager").GetComponent<MusicManager>(); 
-			mum.EndClip();
+			GameObject.Find("MusicManager").GetComponent<MusicManager>().EndClip();
 			
 			// The fade overlay turns opaque almost at once, so the scene opens on black. It fades
 			// in later with Story2.
