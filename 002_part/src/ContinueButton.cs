@@ -42,7 +42,7 @@ public class ContinueButton : MonoBehaviour {
     public void ChangeLanguage()
     {
         LocaleManager localeManager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
-        TextMesh t = (TextMesh)this.GetComponent<TextMesh>();
+        TextMesh t = this.GetComponent<TextMesh>();
         t.text = localeManager.GetText("Continue");
     }
 }// END CLASS

@@ -17,7 +17,7 @@ public class CreateRobotDescription : MonoBehaviour {
     public void ChangeLanguage()
     {
         LocaleManager localeManager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
-        TextMesh t = (TextMesh)this.GetComponent<TextMesh>();
+        TextMesh t = this.GetComponent<TextMesh>();
         t.text = localeManager.GetText("CreateRobotDescription");
     }
 }

@@ -91,7 +91,7 @@ public class MenuButton : MonoBehaviour {
         LocaleManager localeManager = (LocaleManager)FindObjectOfType(typeof(LocaleManager));
         if (GetComponent<TextMesh>())
         {
-            TextMesh t = (TextMesh)this.GetComponent<TextMesh>();
+            TextMesh t = this.GetComponent<TextMesh>();
             t.text = localeManager.GetText("Menu");
         }
         // Works with a TextMesh, a GUIText or both; every label present gets the "Menu" text.
