@@ -357,15 +357,15 @@ public class BodyGenerator: MonoBehaviour{
 			boxesInfo[i].Strength = 0;
 			
 			if(isRandom){
-				boxesInfo[i].Constitution = (int)Mathf.Max(UnityEngine.Random.Range(4,11),1);
-				boxesInfo[i].Speed = (int)Mathf.Max(UnityEngine.Random.Range(4,11),1);
-				boxesInfo[i].Strength = (int)Mathf.Max(UnityEngine.Random.Range(4,11),1);
+				boxesInfo[i].Constitution = Mathf.Max(UnityEngine.Random.Range(4,11),1);
+				boxesInfo[i].Speed = Mathf.Max(UnityEngine.Random.Range(4,11),1);
+				boxesInfo[i].Strength = Mathf.Max(UnityEngine.Random.Range(4,11),1);
 			}else{
 				// Range excludes 11, so stats top out at 10; difficulty 4 or more gives min 11 or
 				// more, and Range then returns 11 or that minimum.
-				boxesInfo[i].Constitution = (int)Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
-				boxesInfo[i].Speed = (int)Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
-				boxesInfo[i].Strength = (int)Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
+				boxesInfo[i].Constitution = Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
+				boxesInfo[i].Speed = Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
+				boxesInfo[i].Strength = Mathf.Max(UnityEngine.Random.Range(1+(difficulty*2),11),1);
 			}
 			
 			// Eyes fall in 1 to 8 and mouths in 1 to 11, since integer Range excludes its top

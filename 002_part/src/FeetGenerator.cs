@@ -609,9 +609,9 @@ public class FeetGenerator : MonoBehaviour
 
 		for (int i = 0; i < this.boxesInfo.Length; i++)
 		{
-			boxesInfo[i].Constitution = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
-			boxesInfo[i].Speed        = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
-			boxesInfo[i].Strength     = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Constitution = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Speed        = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Strength     = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
 
 			boxesInfo[i].Eyes   = UnityEngine.Random.Range(1,9);
 			boxesInfo[i].Mouth  = UnityEngine.Random.Range(1,12);

@@ -230,9 +230,9 @@ public class MaceGenerator : MonoBehaviour
         {
             // Mathf.Max keeps the stat at 1 or more. The integer Random.Range excludes its upper
             // bound 11.
-            boxesInfo[i].Constitution = (int)Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
-            boxesInfo[i].Speed = (int)Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
-            boxesInfo[i].Strength = (int)Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
+            boxesInfo[i].Constitution = Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
+            boxesInfo[i].Speed = Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
+            boxesInfo[i].Strength = Mathf.Max(Random.Range(1 + difficulty * 2, 11), 1);
             // Eyes fall in 1..8 and Mouth in 1..11, because the upper bound is exclusive.
             boxesInfo[i].Eyes = Random.Range(1, 9);
             boxesInfo[i].Mouth = Random.Range(1, 12);
