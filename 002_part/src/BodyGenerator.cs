@@ -374,9 +374,8 @@ public class BodyGenerator: MonoBehaviour{
    	   boxesInfo[i].Mouth = UnityEngine.Random.Range(1,12);
 			
 			
-			float rand = UnityEngine.Random.value;
 			// About half the boxes get an accessory 1 to 7; the rest get -1.
-			if(rand > 0.5f){
+			if(UnityEngine.Random.value > 0.5f){
 				boxesInfo[i].Accesory = UnityEngine.Random.Range(1,8);
 			}else{
 				boxesInfo[i].Accesory = -1;

@@ -37,10 +37,9 @@ public class DraggableBoxFace : MonoBehaviour {
 			                    typeof(Texture2D));
 		renderer.materials[2].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Mouths/boca " + mouth, 
 			                    typeof(Texture2D));
-		float num = Random.value;
 		// About half of the cubes get an accessory 1 to 7; the rest keep accessory -1 and an empty
 		// overlay.
-		if (num > 0.5f){
+		if (Random.value > 0.5f){
 			accesory = Random.Range(1,8);
 			renderer.materials[3].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Accesories/Accesorio" 
 					+ accesory, typeof(Texture2D));

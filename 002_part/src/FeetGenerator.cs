@@ -616,10 +616,8 @@ public class FeetGenerator : MonoBehaviour
 			boxesInfo[i].Eyes   = UnityEngine.Random.Range(1,9);
 			boxesInfo[i].Mouth  = UnityEngine.Random.Range(1,12);
             
-            float tmp = UnityEngine.Random.value;
-
             // About half the boxes get an accessory from 1 to 7; the rest get -1.
-            if (tmp > 0.50f)
+            if (UnityEngine.Random.value > 0.50f)
             {
                 boxesInfo[i].Accesory = UnityEngine.Random.Range(1, 8);
             }

@@ -42,10 +42,9 @@ public class FriendlyBoxCylinderFace : MonoBehaviour
 		//change accesory
 		
 		
-		float a = UnityEngine.Random.value;
 		// About half the boxes get an accessory (1 to 7); the rest show the blank texture on slot
 		// 3.
-		if(a> 0.5f)
+		if(UnityEngine.Random.value> 0.5f)
 		{
 		accesory = UnityEngine.Random.Range(1,8);
 		cylinderBase.renderer.materials[3].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Accesories/Accesorio"+accesory, typeof(Texture2D));					

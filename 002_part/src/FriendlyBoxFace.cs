@@ -65,8 +65,7 @@ public class FriendlyBoxFace : MonoBehaviour
 		//change accesory
 		
 		
-		float a = UnityEngine.Random.value;
-		if(a> 0.5f)
+		if(UnityEngine.Random.value> 0.5f)
 		{
 		accesory = UnityEngine.Random.Range(1,8);
 		renderer.materials[3].mainTexture = (Texture2D)Resources.Load("Boxes/Textures/Accesories/Accesorio"+accesory, typeof(Texture2D));					

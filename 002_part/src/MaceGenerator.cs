@@ -237,10 +237,9 @@ public class MaceGenerator : MonoBehaviour
             boxesInfo[i].Eyes = Random.Range(1, 9);
             boxesInfo[i].Mouth = Random.Range(1, 12);
 
-            float rnd = Random.value;
             // About half the cubes get an accessory in 1..7. The rest get -1, which marks no
             // accessory.
-            if (rnd > 0.5f)
+            if (Random.value > 0.5f)
             {
                 boxesInfo[i].Accesory = Random.Range(1, 8);
             }
