@@ -183,10 +183,10 @@ public class FeetGenerator : MonoBehaviour
 				
 					// A jump is allowed when either wheel is within 0.75 units above the
 					// GameGround layer.
-					bool more = Physics.Raycast(this.boxes[2].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
-					more = more || Physics.Raycast(this.boxes[5].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
+					bool canBeLifted = Physics.Raycast(this.boxes[2].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
+					canBeLifted = canBeLifted || Physics.Raycast(this.boxes[5].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
 
-					if (more)
+					if (canBeLifted)
 					{
 						if (this.canControlPlayer1)
 						{
