@@ -125,7 +125,7 @@ public class FeetGenerator : MonoBehaviour
 			this.transform.parent.position += Vector3.right * Input.GetAxis("HorizontalPlayer2") * Time.deltaTime * Mathf.Max((this.combinedSpeed / 10.0f), 2.5f);
 		}
 
-		// The clamp window is offset by side: lefty stays in [-20, 16], the other side in [-16,
+		// The clamp window is offset by side: Left stays in [-20, 16], the other side in [-16,
 		// 20], so the two robots have mirrored, overlapping ranges.
 		if (this.side == MaceSide.Left)
 		{
