@@ -20,11 +20,11 @@ public class HoverStabilizer : MonoBehaviour
 		// apply torque in the contrary direction
 		// to achieve homeostasis
 		
-		Vector3 del  = Quaternion.AngleAxis(
+		Vector3 predictedUp  = Quaternion.AngleAxis(
 			this.GetComponent<Rigidbody>().angularVelocity.magnitude * Mathf.Rad2Deg * this.stability / this.speed,
 			this.GetComponent<Rigidbody>().angularVelocity
 			) * this.transform.up;
 		
-		this.GetComponent<Rigidbody>().AddTorque(Vector3.Cross(del, Vector3.up) * this.speed * this.speed);
+		this.GetComponent<Rigidbody>().AddTorque(Vector3.Cross(predictedUp, Vector3.up) * this.speed * this.speed);
 	}
 }
