@@ -26,7 +26,7 @@ public class FriendlyBoxPhysics : MonoBehaviour
 	/// Number of fixed joints made in GenerateBoxProperties; Update counts destroyed ones against
 	/// it.
 	/// </summary>
-	private int liveJoints = 0;
+	private int jointsMade = 0;
 	//modules
 	[SerializeField]
 	private int constitution = 1;
@@ -156,7 +156,7 @@ public class FriendlyBoxPhysics : MonoBehaviour
 			
 		}
 		fixedJoints = new List<FixedJoint>(this.linksToThisObject.Count);
-		liveJoints = linksToThisObject.Count;
+		jointsMade = linksToThisObject.Count;
 		for(int i = 0; i < this.linksToThisObject.Count; i++)
 		{
 		fixedJoints.Add(gameObject.AddComponent<FixedJoint>());
@@ -213,19 +213,19 @@ public class FriendlyBoxPhysics : MonoBehaviour
 		
 		
 		// Unity destroys a broken joint, so its list slot compares equal to null.
-		int neededJoints = liveJoints;
+		int jointsLeft = jointsMade;
 		
 		for(int i = 0; i < fixedJoints.Count; i++)
 		{
 			if(fixedJoints[i] == null)
 			{
-				neededJoints--;
+				jointsLeft--;
 			}
 		}
 	
 		// With every joint gone a plain box dies and is untagged, but character and ground boxes
 		// keep their tags.
-		if(neededJoints <= 0 && !tag.EndsWith("Character") && !tag.Contains("Ground"))
+		if(jointsLeft <= 0 && !tag.EndsWith("Character") && !tag.Contains("Ground"))
 		{
 			if(GetComponent<FriendlyBoxFace>())
 			{
