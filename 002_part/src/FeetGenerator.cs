@@ -125,7 +125,7 @@ public class FeetGenerator : MonoBehaviour
 			this.transform.parent.position += Vector3.right * Input.GetAxis("HorizontalPlayer2") * Time.deltaTime * Mathf.Max((this.combinedSpeed / 10.0f), 2.5f);
 		}
 
-		// The clamp window is offset by side: lefty stays in [-20, 16], the other side in [-16,
+		// The clamp window is offset by side: Left stays in [-20, 16], the other side in [-16,
 		// 20], so the two robots have mirrored, overlapping ranges.
 		if (this.side == MaceSide.Left)
 		{
@@ -183,10 +183,10 @@ public class FeetGenerator : MonoBehaviour
 				
 					// A jump is allowed when either wheel is within 0.75 units above the
 					// GameGround layer.
-					bool more = Physics.Raycast(this.boxes[2].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
-					more = more || Physics.Raycast(this.boxes[5].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
+					bool canBeLifted = Physics.Raycast(this.boxes[2].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
+					canBeLifted = canBeLifted || Physics.Raycast(this.boxes[5].transform.position, this.transform.up * -1.0f, 0.75f, 1 << LayerMask.NameToLayer("GameGround"));
 
-					if (more)
+					if (canBeLifted)
 					{
 						if (this.canControlPlayer1)
 						{
@@ -609,17 +609,15 @@ public class FeetGenerator : MonoBehaviour
 
 		for (int i = 0; i < this.boxesInfo.Length; i++)
 		{
-			boxesInfo[i].Constitution = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
-			boxesInfo[i].Speed        = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
-			boxesInfo[i].Strength     = (int)Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Constitution = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Speed        = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
+			boxesInfo[i].Strength     = Mathf.Max(UnityEngine.Random.Range(  1 + (difficulty*2), 11), 1);
 
 			boxesInfo[i].Eyes   = UnityEngine.Random.Range(1,9);
 			boxesInfo[i].Mouth  = UnityEngine.Random.Range(1,12);
             
-            float tmp = UnityEngine.Random.value;
-
             // About half the boxes get an accessory from 1 to 7; the rest get -1.
-            if (tmp > 0.50f)
+            if (UnityEngine.Random.value > 0.50f)
             {
                 boxesInfo[i].Accesory = UnityEngine.Random.Range(1, 8);
             }
